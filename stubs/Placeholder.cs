@@ -1,0 +1,1 @@
+namespace Microsoft.DataTransformationServices.Design { internal static class NamespacePlaceholder { } }
