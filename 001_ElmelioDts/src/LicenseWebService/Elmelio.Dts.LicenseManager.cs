@@ -180,6 +180,15 @@ namespace Elmelio.Dts.LicenseWebService {
     }
     
     /// <remarks/>
+    public delegate void ClientLicenseRequestCompletedEventHandler(object sender, ClientLicenseRequestCompletedEventArgs e);
+    
+    /// <remarks/>
+    public delegate void ClientLicenseRequest2CompletedEventHandler(object sender, ClientLicenseRequest2CompletedEventArgs e);
+    
+    /// <remarks/>
+    public delegate void WebLicenseRequestCompletedEventHandler(object sender, WebLicenseRequestCompletedEventArgs e);
+    
+    /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -224,13 +224,13 @@ namespace Elmelio.Dts.Design.Controls
         {
             string licenseText;
 
-            Component.LicenseScheme scheme = Elmelio.Dts.Component.LicenseScheme.NoLicense;
+            Component.LicenseScheme scheme = Elmelio.Dts.Component.LicenseScheme.NoScheme;
             Component.AssemblyLicenseAttribute assemblyLicenseAttribute
                 = (Attribute.GetCustomAttribute(assembly, typeof(Component.AssemblyLicenseAttribute)) as Component.AssemblyLicenseAttribute);
             if (assemblyLicenseAttribute != null)
                 scheme = assemblyLicenseAttribute.LicenseScheme;
 
-            if (scheme == Elmelio.Dts.Component.LicenseScheme.NoLicense)
+            if (scheme == Elmelio.Dts.Component.LicenseScheme.NoScheme)
             {
                 licenseText = "Edition: Free Product\r\nCommunity Product";
             }
