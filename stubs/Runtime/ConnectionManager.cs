@@ -1,0 +1,45 @@
+// Stands in for the SSIS host API (Microsoft.SqlServer.Dts.Runtime); not the real product.
+using System;
+
+namespace Microsoft.SqlServer.Dts.Runtime
+{
+    /// <summary>
+    /// A connection manager of a package. Acquiring it gives its connection string (for a FILE
+    /// connection, the path).
+    /// </summary>
+    public class ConnectionManager
+    {
+        private readonly string _id = Guid.NewGuid().ToString("B").ToUpperInvariant();
+
+        internal ConnectionManager(string name, string creationName, string connectionString)
+        {
+            Name = name;
+            CreationName = creationName;
+            ConnectionString = connectionString;
+        }
+
+        public string Name { get; set; }
+
+        public string ID
+        {
+            get { return _id; }
+        }
+
+        /// <summary>
+        /// The kind of connection, e.g. FILE.
+        /// </summary>
+        public string CreationName { get; private set; }
+
+        public string ConnectionString { get; set; }
+
+        public DtsProperties Properties
+        {
+            get { return new DtsProperties(GetType()); }
+        }
+
+        public object AcquireConnection(object txn)
+        {
+            return ConnectionString;
+        }
+    }
+}

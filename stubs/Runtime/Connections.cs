@@ -1,0 +1,72 @@
+// Stands in for the SSIS host API (Microsoft.SqlServer.Dts.Runtime); not the real product.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.SqlServer.Dts.Runtime
+{
+    /// <summary>
+    /// The connection managers of a package, found by name or ID.
+    /// </summary>
+    public class Connections
+    {
+        private readonly List<ConnectionManager> _connections = new List<ConnectionManager>();
+
+        /// <summary>
+        /// Host side: adds a connection manager, e.g. Add("Input", "FILE", @"C:\in").
+        /// </summary>
+        public ConnectionManager Add(string name, string creationName, string connectionString)
+        {
+            if (Contains(name))
+            {
+                throw new ArgumentException(string.Format("The connection {0} already exists.", name));
+            }
+            ConnectionManager connection = new ConnectionManager(name, creationName, connectionString);
+            _connections.Add(connection);
+            return connection;
+        }
+
+        public ConnectionManager this[string index]
+        {
+            get
+            {
+                ConnectionManager connection = _connections.Find(c => c.Name == index || c.ID == index);
+                if (connection == null)
+                {
+                    throw new ArgumentException(string.Format("The connection {0} does not exist.", index));
+                }
+                return connection;
+            }
+        }
+
+        public bool Contains(string index)
+        {
+            return _connections.Exists(c => c.Name == index || c.ID == index);
+        }
+
+        public ConnectionEnumerator GetEnumerator()
+        {
+            return new ConnectionEnumerator(_connections);
+        }
+    }
+
+    public class ConnectionEnumerator
+    {
+        private readonly List<ConnectionManager> _connections;
+        private int _index = -1;
+
+        internal ConnectionEnumerator(List<ConnectionManager> connections)
+        {
+            _connections = connections;
+        }
+
+        public ConnectionManager Current
+        {
+            get { return _connections[_index]; }
+        }
+
+        public bool MoveNext()
+        {
+            return ++_index < _connections.Count;
+        }
+    }
+}
