@@ -1,0 +1,120 @@
+// Example host: a data flow of a source and the Row Number transform (see README).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Elmelio.Dts.Pipeline.RowNumberTransform;
+using Microsoft.SqlServer.Dts.Pipeline;
+using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
+using Microsoft.SqlServer.Dts.Runtime;
+using Microsoft.SqlServer.Dts.Runtime.Wrapper;
+
+namespace Elmelio.Dts.Example
+{
+    /// <summary>
+    /// rownumber columns=A,B row=a1,b1 row=a2,b2 ... [seed=N] [increment=N] [variable=User::Name]
+    /// Source columns are strings; Seed and Increment reach the component as typed. A variable
+    /// named by variable= is put in the package (Int32, 0) and set as OutputVariable.
+    /// </summary>
+    public static class RowNumberCommand
+    {
+        private const string Usage = "Usage: rownumber columns=A,B row=a1,b1 [row=...] [seed=N] [increment=N] [variable=User::Name]";
+
+        public static int Run(string[] args)
+        {
+            return Execute(args, Console.Out);
+        }
+
+        public static int Execute(string[] args, TextWriter output)
+        {
+            string[] columns = null;
+            List<object[]> rows = new List<object[]>();
+            Dictionary<string, string> properties = new Dictionary<string, string>();
+            string variableName = null;
+            foreach (string arg in args)
+            {
+                int eq = arg.IndexOf('=');
+                string key = eq < 0 ? arg : arg.Substring(0, eq);
+                string value = eq < 0 ? null : arg.Substring(eq + 1);
+                if (key == "columns" && value != null) columns = value.Split(',');
+                else if (key == "row" && value != null) rows.Add(value.Split(','));
+                else if (key == "seed" && value != null) properties["Seed"] = value;
+                else if (key == "increment" && value != null) properties["Increment"] = value;
+                else if (key == "variable" && value != null) variableName = value;
+                else
+                {
+                    output.WriteLine(Usage);
+                    return 2;
+                }
+            }
+            if (columns == null || rows.Any(r => r.Length != columns.Length))
+            {
+                output.WriteLine(Usage);
+                return 2;
+            }
+
+            // The package: its variables and the data flow.
+            Variables variables = new Variables("\\Package");
+            if (variableName != null)
+            {
+                string[] parts = variableName.Split(new[] { "::" }, StringSplitOptions.None);
+                variables.Add(parts.Length == 2 ? parts[0] : "User", parts[parts.Length - 1], 0);
+                properties["OutputVariable"] = variableName;
+            }
+            DataFlow dataFlow = new DataFlow(new VariableDispenser(variables));
+
+            IDTSComponentMetaData100 source = dataFlow.AddComponent("Source");
+            IDTSOutput100 sourceOutput = source.OutputCollection.New();
+            sourceOutput.Name = "Source Output";
+            foreach (string name in columns)
+            {
+                IDTSOutputColumn100 column = sourceOutput.OutputColumnCollection.New();
+                column.Name = name;
+                column.SetDataTypeProperties(DataType.DT_WSTR, 50, 0, 0, 0);
+            }
+
+            RowNumberTransform rowNumber = new RowNumberTransform();
+            IDTSComponentMetaData100 component = dataFlow.AddComponent(rowNumber);
+            rowNumber.ProvideComponentProperties();
+            IDTSInput100 input = component.InputCollection[0];
+            dataFlow.Connect(sourceOutput, input);
+            foreach (KeyValuePair<string, string> property in properties)
+            {
+                component.CustomPropertyCollection[property.Key].Value = property.Value;
+            }
+
+            DTSValidationStatus status = rowNumber.Validate();
+            output.WriteLine("Validation: " + status);
+            if (status != DTSValidationStatus.VS_ISVALID)
+            {
+                PrintEvents(dataFlow, output);
+                output.WriteLine("Nothing was run.");
+                return 1;
+            }
+
+            PipelineBuffer buffer = dataFlow.CreateBuffer(input, rows);
+            rowNumber.PreExecute();
+            rowNumber.ProcessInput(input.ID, buffer);
+            rowNumber.PostExecute();
+
+            IEnumerable<string> header = columns.Concat(component.OutputCollection[0].OutputColumnCollection.Cast<IDTSOutputColumn100>().Select(c => c.Name));
+            output.WriteLine(string.Join("\t", header));
+            foreach (object[] row in buffer.Rows)
+            {
+                output.WriteLine(string.Join("\t", row));
+            }
+            PrintEvents(dataFlow, output);
+            if (variableName != null)
+            {
+                output.WriteLine(variables[variableName].QualifiedName + " = " + variables[variableName].Value);
+            }
+            return dataFlow.Errors.Count == 0 ? 0 : 1;
+        }
+
+        private static void PrintEvents(DataFlow dataFlow, TextWriter output)
+        {
+            foreach (string error in dataFlow.Errors) output.WriteLine("Error: " + error);
+            foreach (string warning in dataFlow.Warnings) output.WriteLine("Warning: " + warning);
+        }
+    }
+}
