@@ -1,5 +1,5 @@
 // about [assembly file]: opens the About dialog, as a plug-in's About button does, for the assembly
-// given (default: the library, Elmelio.Dts).
+// given, e.g. the File Watcher task's dll (default: the library, Elmelio.Dts).
 using System;
 using System.Reflection;
 using Elmelio.Dts.Design.Controls;
