@@ -1,1 +1,2 @@
 namespace Microsoft.DataTransformationServices.Design { internal static class NamespacePlaceholder { } }
+namespace Microsoft.SqlServer.Dts.Design { internal static class NamespacePlaceholder { } }

@@ -32,6 +32,11 @@ namespace Microsoft.SqlServer.Dts.Runtime
 
         public string ConnectionString { get; set; }
 
+        /// <summary>
+        /// For a FILE connection: whether its path names an existing file or an existing folder.
+        /// </summary>
+        public DTSFileConnectionUsageType FileUsageType { get; set; }
+
         public DtsProperties Properties
         {
             get { return new DtsProperties(GetType()); }

@@ -7,15 +7,16 @@ using System.Reflection;
 namespace Microsoft.SqlServer.Dts.Runtime
 {
     /// <summary>
-    /// The public properties of a host object's type, read and written by reflection.
+    /// The public properties of a host object's type (for a task host, of the host's and its
+    /// task's types), read and written by reflection.
     /// </summary>
     public class DtsProperties
     {
         private readonly List<DtsProperty> _properties;
 
-        internal DtsProperties(Type type)
+        internal DtsProperties(params Type[] types)
         {
-            _properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            _properties = types.SelectMany(t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance))
                 .Where(p => p.GetIndexParameters().Length == 0)
                 .Select(p => new DtsProperty(p)).ToList();
         }
@@ -36,6 +37,32 @@ namespace Microsoft.SqlServer.Dts.Runtime
         public int Count
         {
             get { return _properties.Count; }
+        }
+
+        public PropertyEnumerator GetEnumerator()
+        {
+            return new PropertyEnumerator(_properties);
+        }
+    }
+
+    public class PropertyEnumerator
+    {
+        private readonly List<DtsProperty> _properties;
+        private int _index = -1;
+
+        internal PropertyEnumerator(List<DtsProperty> properties)
+        {
+            _properties = properties;
+        }
+
+        public DtsProperty Current
+        {
+            get { return _properties[_index]; }
+        }
+
+        public bool MoveNext()
+        {
+            return ++_index < _properties.Count;
         }
     }
 
@@ -61,14 +88,40 @@ namespace Microsoft.SqlServer.Dts.Runtime
             get { return System.Type.GetTypeCode(_property.PropertyType); }
         }
 
+        /// <summary>
+        /// True when the property can be written.
+        /// </summary>
+        public bool Set
+        {
+            get { return _property.GetSetMethod() != null; }
+        }
+
         public object GetValue(object o)
         {
-            return _property.GetValue(o, null);
+            return _property.GetValue(Owner(o), null);
         }
 
         public void SetValue(object o, object value)
         {
-            _property.SetValue(o, value, null);
+            _property.SetValue(Owner(o), value, null);
+        }
+
+        /// <summary>
+        /// The expression set on this property of a task host; null when none is set.
+        /// </summary>
+        public string GetExpression(object o)
+        {
+            TaskHost host = o as TaskHost;
+            return host == null ? null : host.GetExpression(Name);
+        }
+
+        /// <summary>
+        /// A property of a task host's task is read and written on the task.
+        /// </summary>
+        private object Owner(object o)
+        {
+            TaskHost host = o as TaskHost;
+            return host != null && !_property.DeclaringType.IsInstanceOfType(host) ? host.InnerObject : o;
         }
     }
 }

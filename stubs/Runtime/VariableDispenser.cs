@@ -22,7 +22,7 @@ namespace Microsoft.SqlServer.Dts.Runtime
 
         public bool Contains(string variable)
         {
-            return _variables.Find(variable) != null;
+            return variable != null && _variables.Find(variable) != null;
         }
 
         public void LockOneForRead(string variable, ref Variables variables)
