@@ -49,7 +49,7 @@ namespace Elmelio.Dts.Example
 
             FileWatcherTask task = (FileWatcherTask)host.InnerObject;
             Console.WriteLine("Saved task, loaded into a fresh task and saved again:");
-            Console.WriteLine(SaveToXml(LoadFromXml(SaveToXml(task), package, events)));
+            Console.WriteLine(SaveToXml(LoadFromXml(SaveToXml(task), package, events)).OuterXml);
 
             DTSExecResult result = task.Validate(package.Connections, host.VariableDispenser, events, events);
             Console.WriteLine("Validate: " + result);
@@ -61,7 +61,7 @@ namespace Elmelio.Dts.Example
             result = task.Execute(package.Connections, host.VariableDispenser, events, events, null);
             Console.WriteLine("Execute: " + result);
             Console.WriteLine("ExecutionValue: " + task.ExecutionValue);
-            if (!string.IsNullOrEmpty(task.OutputVariableName) && host.Variables.Contains(task.OutputVariableName))
+            if (host.VariableDispenser.Contains(task.OutputVariableName))
                 Console.WriteLine(task.OutputVariableName + ": " + host.Variables[task.OutputVariableName].Value);
             return result == DTSExecResult.Success ? 0 : 1;
         }
@@ -73,13 +73,9 @@ namespace Elmelio.Dts.Example
         public static Package CreatePackage(string folder)
         {
             Package package = new Package();
-            // HOST-API: adapt to the Connections/Variables stand-in of issue 2
-            ConnectionManager connection = package.Connections.Add("FILE");
-            connection.Name = FolderConnection;
-            connection.ConnectionString = folder;
-            connection.Properties["FileUsageType"].SetValue(connection, DTSFileConnectionUsageType.FolderExists);
-            package.Variables.Add("WatchFolder", false, "User", folder);
-            package.Variables.Add("FoundFile", false, "User", "");
+            package.Connections.Add(FolderConnection, "FILE", folder).FileUsageType = DTSFileConnectionUsageType.FolderExists;
+            package.Variables.Add("User", "WatchFolder", folder);
+            package.Variables.Add("User", "FoundFile", "");
             return package;
         }
 
@@ -111,13 +107,6 @@ namespace Elmelio.Dts.Example
             FileWatcherTask task = (FileWatcherTask)CreateTaskHost(package, events).InnerObject;
             task.LoadFromXML(doc.DocumentElement, events);
             return task;
-        }
-
-        private static string SaveToXml(XmlDocument doc)
-        {
-            StringWriter writer = new StringWriter();
-            doc.Save(writer);
-            return writer.ToString();
         }
 
         /// <summary>

@@ -26,6 +26,8 @@ namespace Elmelio.Dts.Tests
             _package = FileWatcherCommand.CreatePackage(_folder);
             _host = FileWatcherCommand.CreateTaskHost(_package, _events);
             Set("Path", _folder);
+            // A broken wait then ends in a timeout failure instead of hanging the run.
+            Set("Timeout", "1");
         }
 
         public void Dispose()
@@ -94,14 +96,9 @@ namespace Elmelio.Dts.Tests
         [InlineData("Timeout", "-1", "Timeout cannot be a negative value.")]
         public void Validate_FailsWithItsMessage(string setting, string value, string message)
         {
-            // HOST-API: adapt to the Connections/Variables stand-in of issue 2
-            ConnectionManager flat = _package.Connections.Add("FLATFILE");
-            flat.Name = "Flat";
-            ConnectionManager someFile = _package.Connections.Add("FILE");
-            someFile.Name = "SomeFile";
-            someFile.ConnectionString = _folder;
-            someFile.Properties["FileUsageType"].SetValue(someFile, DTSFileConnectionUsageType.FileExists);
-            _package.Variables.Add("Number", false, "User", 1);
+            _package.Connections.Add("Flat", "FLATFILE", _folder);
+            _package.Connections.Add("SomeFile", "FILE", _folder).FileUsageType = DTSFileConnectionUsageType.FileExists;
+            _package.Variables.Add("User", "Number", 1);
 
             if (setting == "Output")
                 Set("OutputVariableName", value);
@@ -174,7 +171,6 @@ namespace Elmelio.Dts.Tests
         public void Timeout_FailsWithAnError_OrSucceedsWithAWarning()
         {
             // The timeout is in whole minutes: both tasks wait one minute side by side.
-            Set("Timeout", "1");
             FileWatcherCommand.Events warningEvents = new FileWatcherCommand.Events(null);
             TaskHost warningHost = FileWatcherCommand.CreateTaskHost(_package, warningEvents);
             FileWatcherCommand.SetProperty(warningHost, "Path", _folder);
