@@ -22,11 +22,22 @@ namespace Elmelio.Dts.Example
         /// <summary>FILE connection (usage FolderExists) of the package to the folder (for PathInputType=Connection).</summary>
         public const string FolderConnection = "WatchFolder";
 
+        private const string Usage = "Usage: filewatcher <folder> [PathInputType=Direct|Variable|Connection] [Filter=*.txt] [FindExistingFiles=True] [IncludeSubdirectories=True] [Timeout=<minutes>] [TimeoutAsWarning=True] [OutputVariableName=" + OutputVariable + "]";
+
         public static int Run(string[] args)
         {
+            Dictionary<string, string> settings = new Dictionary<string, string>();
+            for (int i = 1; i < args.Length; i++)
+            {
+                int eq = args[i].IndexOf('=');
+                if (eq <= 0 || typeof(FileWatcherTask).GetProperty(args[i].Substring(0, eq)) == null)
+                    args = new string[0];
+                else
+                    settings[args[i].Substring(0, eq)] = args[i].Substring(eq + 1);
+            }
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("Usage: filewatcher <folder> [PathInputType=Direct|Variable|Connection] [Filter=*.txt] [FindExistingFiles=True] [IncludeSubdirectories=True] [Timeout=<minutes>] [TimeoutAsWarning=True] [OutputVariableName=" + OutputVariable + "]");
+                Console.Error.WriteLine(Usage);
                 return 2;
             }
             Events events = new Events(Console.Out);
@@ -34,12 +45,6 @@ namespace Elmelio.Dts.Example
             TaskHost host = CreateTaskHost(package, events);
 
             // PathInputType goes first: the task reads Path according to it.
-            Dictionary<string, string> settings = new Dictionary<string, string>();
-            for (int i = 1; i < args.Length; i++)
-            {
-                int eq = args[i].IndexOf('=');
-                settings[args[i].Substring(0, eq)] = args[i].Substring(eq + 1);
-            }
             string inputType;
             settings.TryGetValue("PathInputType", out inputType);
             SetProperty(host, "PathInputType", inputType ?? "Direct");
