@@ -9,7 +9,6 @@ using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
 using Elmelio.Dts.Component;
 using Elmelio.Dts.Pipeline;
 using Elmelio.Dts.Properties;
-using Elmelio.Dts.ManagedHelpers;
 using System.Runtime.InteropServices;
 
 namespace Elmelio.Dts.Design.Controls
@@ -22,7 +21,7 @@ namespace Elmelio.Dts.Design.Controls
 		private CManagedComponentWrapper _designTimeComponent;
 		private IErrorCollectionService _errorCollectionService;
 		private UIComponentType _uicomponentType = UIComponentType.UserDefined;
-		private DTSUsageType _usageType = DTSUsageType.READONLY;
+		private DTSUsageType _usageType = DTSUsageType.UT_READONLY;
 		private ErrorMessage _errorMessage;
 		private string _newOutputColumnNameFormat = "{0}";
 		private string _newOutputColumnDescriptionFormat = "{0}";
@@ -250,8 +249,8 @@ namespace Elmelio.Dts.Design.Controls
 				IDTSVirtualInputColumn100 dtsVirtualInputColumn = dtsVirtualInputColumnCollection[i];
 				// Only columns already in use (READONLY or READWRITE) are pre-loaded as grid rows;
 				// UNUSED virtual columns stay unticked in the upper list.
-				if (dtsVirtualInputColumn.UsageType == DTSUsageType.READONLY || 
-					dtsVirtualInputColumn.UsageType == DTSUsageType.READWRITE)
+				if (dtsVirtualInputColumn.UsageType == DTSUsageType.UT_READONLY || 
+					dtsVirtualInputColumn.UsageType == DTSUsageType.UT_READWRITE)
 				{
 					if (_uicomponentType == UIComponentType.InputColumnSelection)
 					{
@@ -289,8 +288,8 @@ namespace Elmelio.Dts.Design.Controls
 			for (int i= 0; i < dtsVirtualInputColumnCollection.Count; i++) 
 			{
 				IDTSVirtualInputColumn100 dtsVirtualInputColumn = dtsVirtualInputColumnCollection[i];
-				if (dtsVirtualInputColumn.UsageType == DTSUsageType.READONLY || 
-					dtsVirtualInputColumn.UsageType == DTSUsageType.READWRITE)
+				if (dtsVirtualInputColumn.UsageType == DTSUsageType.UT_READONLY || 
+					dtsVirtualInputColumn.UsageType == DTSUsageType.UT_READWRITE)
 				{
 					IDTSInputColumn100 dtsInputColumn = _input.InputColumnCollection.GetInputColumnByLineageID(dtsVirtualInputColumn.LineageID);
 					foreach (IDTSOutputColumn100 dtsOutputColumn in dtsOutputColumnCollection) 
@@ -587,7 +586,7 @@ namespace Elmelio.Dts.Design.Controls
 					{
 						// The input column is set UNUSED only after the user confirmed, and the
 						// grid row is removed only when that succeeds.
-						_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, DTSUsageType.UNUSED);
+						_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, DTSUsageType.UT_IGNORED);
 					}
 					catch (Exception ex) 
 					{
@@ -926,7 +925,7 @@ namespace Elmelio.Dts.Design.Controls
 				{
 					IDTSVirtualInput100 dtsVirtualInput = _input.GetVirtualInput();
 					IDTSVirtualInputColumn100 dtsVirtualInputColumn = dtsVirtualInput.VirtualInputColumnCollection.GetVirtualInputColumnByLineageID(inputColumnLineageID);
-					_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, DTSUsageType.UNUSED);
+					_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, DTSUsageType.UT_IGNORED);
 				}
 				catch (Exception ex) 
 				{

@@ -1,0 +1,66 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Microsoft.SqlServer.Dts.Design;
+using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
+using Elmelio.Dts.Design.Controls;
+
+namespace Elmelio.Dts.Pipeline.ChecksumTransform
+{
+    /// <summary>
+    /// Editor form of the checksum step: ticking an upstream column makes it a read-only input
+    /// column of the step (through the design-time component); OK returns DialogResult.OK.
+    /// </summary>
+    public class ChecksumTransformUIForm : Form
+    {
+        private DtsTransformControlsContainer dtsTransformControlsContainer;
+        private FormFooterBar formFooterBar;
+
+        public ChecksumTransformUIForm()
+        {
+            InitializeComponent();
+        }
+
+        [CLSCompliant(false)]
+        public void Initialize(IDTSComponentMetaData100 componentMetaData, IServiceProvider serviceProvider)
+        {
+            formFooterBar.ComponentMetaData = componentMetaData;
+            dtsTransformControlsContainer.ErrorCollectionService = (IErrorCollectionService)serviceProvider.GetService(typeof(IErrorCollectionService));
+            dtsTransformControlsContainer.ErrorMessage = formFooterBar.ErrorMessage;
+            dtsTransformControlsContainer.DesignTimeComponent = componentMetaData.Instantiate();
+            dtsTransformControlsContainer.UsageType = DTSUsageType.UT_READONLY;
+            dtsTransformControlsContainer.SetupControl(UIComponentType.InputColumnSelection, componentMetaData.InputCollection[0]);
+        }
+
+        private void InitializeComponent()
+        {
+            this.dtsTransformControlsContainer = new DtsTransformControlsContainer();
+            this.formFooterBar = new FormFooterBar();
+            this.SuspendLayout();
+            // 
+            // dtsTransformControlsContainer
+            // 
+            this.dtsTransformControlsContainer.Dock = DockStyle.Fill;
+            this.dtsTransformControlsContainer.Name = "dtsTransformControlsContainer";
+            this.dtsTransformControlsContainer.TabIndex = 0;
+            // 
+            // formFooterBar
+            // 
+            this.formFooterBar.Dock = DockStyle.Bottom;
+            this.formFooterBar.Name = "formFooterBar";
+            this.formFooterBar.TabIndex = 1;
+            // 
+            // ChecksumTransformUIForm
+            // 
+            this.ClientSize = new Size(563, 520);
+            this.Controls.Add(this.dtsTransformControlsContainer);
+            this.Controls.Add(this.formFooterBar);
+            this.MinimizeBox = false;
+            this.Name = "ChecksumTransformUIForm";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Checksum Transformation Editor";
+            this.ResumeLayout(false);
+        }
+    }
+}
