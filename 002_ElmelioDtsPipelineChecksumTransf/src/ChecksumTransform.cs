@@ -89,12 +89,6 @@ namespace Elmelio.Dts.Pipeline.ChecksumTransform
         [CLSCompliant(false)]
         public override DTSValidationStatus Validate()
         {
-            if (ComponentMetaData.InputCollection.Count != 1 || ComponentMetaData.OutputCollection.Count != 1)
-            {
-                ComponentHelper.PostError(ComponentMetaData, "The component must have one input and one output.");
-                return DTSValidationStatus.VS_ISBROKEN;
-            }
-
             IDTSInput100 input = ComponentMetaData.InputCollection[0];
             IDTSOutput100 output = ComponentMetaData.OutputCollection[0];
 

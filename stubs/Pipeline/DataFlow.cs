@@ -69,6 +69,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline
         {
             IDTSComponentMetaData100 metaData = AddComponent(component.GetType().Name);
             component.ComponentMetaData = metaData;
+            ((ComponentMetaData)metaData).Component = component;
             component.VariableDispenser = _variableDispenser;
             component.BufferManager = this;
             return metaData;

@@ -40,17 +40,36 @@ namespace Microsoft.SqlServer.Dts.Pipeline
             return _current < _rows.Count;
         }
 
+        /// <summary>
+        /// The value in that column of the current row (null for a null).
+        /// </summary>
+        public object this[int columnIndex]
+        {
+            get { return CurrentRow()[columnIndex]; }
+        }
+
+        public bool IsNull(int columnIndex)
+        {
+            return CurrentRow()[columnIndex] == null;
+        }
+
         public void SetInt32(int columnIndex, int value)
         {
-            if (_current < 0 || _current >= _rows.Count)
-            {
-                throw new InvalidOperationException("The buffer is not on a row.");
-            }
+            CurrentRow();
             if (_columnTypes[columnIndex] != DataType.DT_I4)
             {
                 throw new InvalidOperationException(string.Format("Column {0} holds {1}, not DT_I4.", columnIndex, _columnTypes[columnIndex]));
             }
             _rows[_current][columnIndex] = value;
+        }
+
+        private object[] CurrentRow()
+        {
+            if (_current < 0 || _current >= _rows.Count)
+            {
+                throw new InvalidOperationException("The buffer is not on a row.");
+            }
+            return _rows[_current];
         }
     }
 }

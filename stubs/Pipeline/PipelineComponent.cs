@@ -8,7 +8,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline
     /// Base of managed pipeline components. DataFlow.AddComponent hands it its metadata, the
     /// variable dispenser and the buffer manager; the default members do the plain metadata work.
     /// </summary>
-    public class PipelineComponent
+    public partial class PipelineComponent
     {
         #region Properties
 

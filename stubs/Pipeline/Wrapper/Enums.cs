@@ -32,6 +32,9 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
     public enum DTSRowDisposition
     {
-        RD_NotUsed
+        RD_NotUsed,
+        RD_IgnoreFailure,
+        RD_RedirectRow,
+        RD_FailComponent
     }
 }

@@ -38,6 +38,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         /// Removes the input columns whose upstream column is no longer there.
         /// </summary>
         void RemoveInvalidInputColumns();
+
+        /// <summary>
+        /// The design-time component, whose calls go to the component's own methods.
+        /// </summary>
+        CManagedComponentWrapper Instantiate();
     }
 
     internal sealed class ComponentMetaData : MetaDataObject, IDTSComponentMetaData100
@@ -57,6 +62,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         public int Version { get; set; }
 
         public bool UsesDispositions { get; set; }
+
+        /// <summary>
+        /// The pipeline component DataFlow.AddComponent created this metadata for, if any.
+        /// </summary>
+        internal PipelineComponent Component { get; set; }
 
         public bool AreInputColumnsValid
         {
@@ -87,6 +97,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
                     ((InputColumnCollection)input.InputColumnCollection).RemoveObjectByID(column.ID);
                 }
             }
+        }
+
+        public CManagedComponentWrapper Instantiate()
+        {
+            return new DesignTimeComponent(Component);
         }
     }
 }

@@ -1,4 +1,5 @@
 // Stands in for the SSIS host API (Microsoft.SqlServer.Dts.Pipeline.Wrapper); not the real product.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
@@ -22,7 +23,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         string UITypeEditor { get; set; }
     }
 
-    public interface IDTSCustomPropertyCollection100
+    public interface IDTSCustomPropertyCollection100 : IEnumerable
     {
         int Count { get; }
 
@@ -86,6 +87,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         public void RemoveAll()
         {
             _properties.Clear();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _properties.GetEnumerator();
         }
     }
 }

@@ -39,8 +39,8 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
     internal sealed class ExternalMetadataColumn : MetaDataObject, IDTSExternalMetadataColumn100
     {
-        internal ExternalMetadataColumn(Output output)
-            : base(output.Flow)
+        internal ExternalMetadataColumn(MetaDataObject owner)
+            : base(owner.Flow)
         {
         }
 
@@ -57,16 +57,16 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
     internal sealed class ExternalMetadataColumnCollection : MetaDataCollection<IDTSExternalMetadataColumn100>, IDTSExternalMetadataColumnCollection100
     {
-        private readonly Output _output;
+        private readonly MetaDataObject _owner;
 
-        internal ExternalMetadataColumnCollection(Output output)
+        internal ExternalMetadataColumnCollection(MetaDataObject owner)
         {
-            _output = output;
+            _owner = owner;
         }
 
         protected override IDTSExternalMetadataColumn100 Create()
         {
-            return new ExternalMetadataColumn(_output);
+            return new ExternalMetadataColumn(_owner);
         }
     }
 }

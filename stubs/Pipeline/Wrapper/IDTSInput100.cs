@@ -23,6 +23,8 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         IDTSCustomPropertyCollection100 CustomPropertyCollection { get; }
 
+        IDTSExternalMetadataColumnCollection100 ExternalMetadataColumnCollection { get; }
+
         DTSRowDisposition ErrorRowDisposition { get; set; }
 
         DTSRowDisposition TruncationRowDisposition { get; set; }
@@ -49,6 +51,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         {
             Component = component;
             InputColumnCollection = new InputColumnCollection(this);
+            ExternalMetadataColumnCollection = new ExternalMetadataColumnCollection(this);
         }
 
         internal ComponentMetaData Component { get; private set; }
@@ -63,6 +66,8 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         public int Buffer { get; internal set; }
 
         public IDTSInputColumnCollection100 InputColumnCollection { get; private set; }
+
+        public IDTSExternalMetadataColumnCollection100 ExternalMetadataColumnCollection { get; private set; }
 
         public DTSRowDisposition ErrorRowDisposition { get; set; }
 

@@ -30,6 +30,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         DTSUsageType UsageType { get; }
 
+        /// <summary>
+        /// The external metadata column of the input the column is mapped to; 0 when none.
+        /// </summary>
+        int ExternalMetadataColumnID { get; }
+
         IDTSCustomPropertyCollection100 CustomPropertyCollection { get; }
 
         DTSRowDisposition ErrorRowDisposition { get; set; }
@@ -78,6 +83,8 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         public int CodePage { get; private set; }
 
         public DTSUsageType UsageType { get; internal set; }
+
+        public int ExternalMetadataColumnID { get; internal set; }
 
         public DTSRowDisposition ErrorRowDisposition { get; set; }
 

@@ -25,6 +25,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         int CodePage { get; }
 
+        /// <summary>
+        /// The external metadata column the output column is mapped to; 0 when none.
+        /// </summary>
+        int ExternalMetadataColumnID { get; }
+
         IDTSCustomPropertyCollection100 CustomPropertyCollection { get; }
 
         DTSRowDisposition ErrorRowDisposition { get; set; }
@@ -45,6 +50,13 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         void RemoveAll();
 
         void RemoveObjectByID(int id);
+
+        IDTSOutputColumn100 GetObjectByID(int id);
+
+        /// <summary>
+        /// The column with that lineage ID, or null when there is none.
+        /// </summary>
+        IDTSOutputColumn100 GetOutputColumnByLineageID(int lineageID);
     }
 
     internal sealed class OutputColumn : MetaDataObject, IDTSOutputColumn100
@@ -74,6 +86,8 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         public int CodePage { get; private set; }
 
+        public int ExternalMetadataColumnID { get; internal set; }
+
         public DTSRowDisposition ErrorRowDisposition { get; set; }
 
         public DTSRowDisposition TruncationRowDisposition { get; set; }
@@ -95,6 +109,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         internal OutputColumnCollection(Output output)
         {
             _output = output;
+        }
+
+        public IDTSOutputColumn100 GetOutputColumnByLineageID(int lineageID)
+        {
+            return Items.Find(c => c.LineageID == lineageID);
         }
 
         protected override IDTSOutputColumn100 Create()

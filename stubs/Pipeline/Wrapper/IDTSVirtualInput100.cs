@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.SqlServer.Dts.Runtime.Wrapper;
 
 namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 {
@@ -30,6 +31,21 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         /// The name of the component whose output holds the column.
         /// </summary>
         string SourceComponent { get; }
+
+        string UpstreamComponentName { get; }
+
+        DataType DataType { get; }
+
+        int Length { get; }
+
+        int Precision { get; }
+
+        int Scale { get; }
+
+        /// <summary>
+        /// The usage of the input column selected from this column; UT_IGNORED when not selected.
+        /// </summary>
+        DTSUsageType UsageType { get; }
     }
 
     public interface IDTSVirtualInputColumnCollection100 : IEnumerable
@@ -49,7 +65,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         internal VirtualInput(Input input)
         {
             _input = input;
-            _columns = new VirtualInputColumnCollection(input.UpstreamColumns().Select(c => new VirtualInputColumn(c)).ToList());
+            _columns = new VirtualInputColumnCollection(input.UpstreamColumns().Select(c => new VirtualInputColumn(c, input)).ToList());
         }
 
         public IDTSVirtualInputColumnCollection100 VirtualInputColumnCollection
@@ -81,9 +97,12 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
     internal sealed class VirtualInputColumn : IDTSVirtualInputColumn100
     {
-        internal VirtualInputColumn(OutputColumn upstream)
+        private readonly Input _input;
+
+        internal VirtualInputColumn(OutputColumn upstream, Input input)
         {
             Upstream = upstream;
+            _input = input;
         }
 
         internal OutputColumn Upstream { get; private set; }
@@ -101,6 +120,40 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         public string SourceComponent
         {
             get { return Upstream.Output.Component.Name; }
+        }
+
+        public string UpstreamComponentName
+        {
+            get { return Upstream.Output.Component.Name; }
+        }
+
+        public DataType DataType
+        {
+            get { return Upstream.DataType; }
+        }
+
+        public int Length
+        {
+            get { return Upstream.Length; }
+        }
+
+        public int Precision
+        {
+            get { return Upstream.Precision; }
+        }
+
+        public int Scale
+        {
+            get { return Upstream.Scale; }
+        }
+
+        public DTSUsageType UsageType
+        {
+            get
+            {
+                IDTSInputColumn100 column = _input.InputColumnCollection.GetInputColumnByLineageID(LineageID);
+                return column == null ? DTSUsageType.UT_IGNORED : column.UsageType;
+            }
         }
     }
 
