@@ -29,7 +29,30 @@ namespace Elmelio.Dts.Pipeline.ChecksumTransform
             dtsTransformControlsContainer.ErrorMessage = formFooterBar.ErrorMessage;
             dtsTransformControlsContainer.DesignTimeComponent = componentMetaData.Instantiate();
             dtsTransformControlsContainer.UsageType = DTSUsageType.UT_READONLY;
+            // Columns are chosen in the list above; the grid only shows them, so its cells are not
+            // edited in place (Mono's text-box cell would also swap its own control in for the
+            // column selector's).
+            dtsTransformControlsContainer.ColumnSettings.Settings.EditMode = DataGridViewEditMode.EditProgrammatically;
             dtsTransformControlsContainer.SetupControl(UIComponentType.InputColumnSelection, componentMetaData.InputCollection[0]);
+        }
+
+        /// <summary>
+        /// Two Mono accommodations for the column lists hosted in this form: Mono disables every
+        /// other form with a handle while a dialog is modal, so they are enabled again; and Mono
+        /// toggles a clicked check box cell itself on top of the list's own click handling, so
+        /// their check boxes are made read-only for the user (the list still sets them).
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            foreach (DtsColumnsForm columnsForm in dtsTransformControlsContainer.ColumnsControlContainer.ColumnsControlCollection)
+            {
+                columnsForm.Enabled = true;
+                foreach (DataGridViewRow row in columnsForm.Rows)
+                {
+                    row.Cells[0].ReadOnly = true;
+                }
+            }
         }
 
         private void InitializeComponent()

@@ -262,9 +262,9 @@ namespace Elmelio.Dts.Design.Controls
 
         public void SetSize()
         {
-            // Starts from the non-client width difference as the border allowance, then adds
-            // header, row and divider heights to fit all rows without scrolling.
-            int height = this.Width - this.ClientSize.Width;
+            // Starts from the non-client height (caption and borders), then adds header, row and
+            // divider heights to fit all rows without scrolling.
+            int height = this.Height - this.ClientSize.Height;
 
             height += dgColumns.ColumnHeadersHeight;
 
