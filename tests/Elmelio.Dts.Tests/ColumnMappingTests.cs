@@ -1,0 +1,107 @@
+using System.ComponentModel.Design;
+using System.Linq;
+using System.Windows.Forms;
+using Elmelio.Dts.Design.Controls;
+using Elmelio.Dts.Pipeline.ChecksumTransform;
+using Microsoft.SqlServer.Dts.Design;
+using Microsoft.SqlServer.Dts.Pipeline;
+using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
+using Microsoft.SqlServer.Dts.Runtime;
+using Microsoft.SqlServer.Dts.Runtime.Wrapper;
+using Xunit;
+
+namespace Elmelio.Dts.Tests
+{
+    /// <summary>
+    /// The column-mapping rules the Checksum editor rests on (DtsTransformControlsContainer in
+    /// InputColumnSelection mode), through ChecksumTransformUIForm.
+    /// </summary>
+    public class ColumnMappingTests
+    {
+        [Fact]
+        public void TickingAColumn_MakesItAReadOnlyInputColumnAndAGridRow()
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.List.SetRowSelectedByIndex(1, true);
+
+                IDTSInputColumn100 column = Assert.Single(editor.Input.InputColumnCollection.Cast<IDTSInputColumn100>());
+                Assert.Equal("City", column.Name);
+                Assert.Equal(DTSUsageType.UT_READONLY, column.UsageType);
+                Assert.Equal(new[] { "City" }, editor.GridRows());
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void UntickingTheColumnOrDeletingItsRow_RemovesIt(bool deleteRow)
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.List.SetRowSelectedByIndex(0, true);
+                editor.List.SetRowSelectedByIndex(1, true);
+
+                if (deleteRow)
+                {
+                    DataGridView grid = editor.Container.ColumnSettings.Settings;
+                    grid.ClearSelection();
+                    grid.Rows[1].Selected = true;
+                    grid.ContextMenuStrip.Items["deleteToolStripMenuItem"].PerformClick();
+                }
+                else
+                {
+                    editor.List.SetRowSelectedByIndex(1, false);
+                }
+
+                Assert.Equal(new[] { "Name" }, editor.Input.InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name));
+                Assert.Equal(new[] { "Name" }, editor.GridRows());
+                Assert.False(editor.List.RowSelected(1));
+            }
+        }
+
+        /// <summary>
+        /// The editor of a Checksum transform fed by a source with the string columns Name and City.
+        /// </summary>
+        private sealed class Editor : System.IDisposable
+        {
+            public readonly IDTSInput100 Input;
+            public readonly DtsTransformControlsContainer Container;
+            public readonly DtsColumnsForm List;
+            private readonly ChecksumTransformUIForm _form = new ChecksumTransformUIForm();
+
+            public Editor()
+            {
+                DataFlow dataFlow = new DataFlow(new VariableDispenser(new Variables("\\Package")));
+                IDTSOutput100 source = dataFlow.AddComponent("Source").OutputCollection.New();
+                foreach (string name in new[] { "Name", "City" })
+                {
+                    IDTSOutputColumn100 column = source.OutputColumnCollection.New();
+                    column.Name = name;
+                    column.SetDataTypeProperties(DataType.DT_WSTR, 50, 0, 0, 0);
+                }
+                ChecksumTransform checksum = new ChecksumTransform();
+                IDTSComponentMetaData100 component = dataFlow.AddComponent(checksum);
+                checksum.ProvideComponentProperties();
+                Input = component.InputCollection[0];
+                dataFlow.Connect(source, Input);
+
+                ServiceContainer services = new ServiceContainer();
+                services.AddService(typeof(IErrorCollectionService), new ErrorCollectionService(dataFlow));
+                _form.Initialize(component, services);
+                Container = _form.Controls.OfType<DtsTransformControlsContainer>().Single();
+                List = Container.ColumnsControlContainer.ColumnsControlCollection[0];
+            }
+
+            public string[] GridRows()
+            {
+                return Container.ColumnSettings.Settings.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (string)r.Cells[0].Value).ToArray();
+            }
+
+            public void Dispose()
+            {
+                _form.Dispose();
+            }
+        }
+    }
+}
