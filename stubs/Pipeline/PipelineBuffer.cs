@@ -55,12 +55,12 @@ namespace Microsoft.SqlServer.Dts.Pipeline
 
         public void SetInt32(int columnIndex, int value)
         {
-            CurrentRow();
+            object[] row = CurrentRow();
             if (_columnTypes[columnIndex] != DataType.DT_I4)
             {
                 throw new InvalidOperationException(string.Format("Column {0} holds {1}, not DT_I4.", columnIndex, _columnTypes[columnIndex]));
             }
-            _rows[_current][columnIndex] = value;
+            row[columnIndex] = value;
         }
 
         private object[] CurrentRow()

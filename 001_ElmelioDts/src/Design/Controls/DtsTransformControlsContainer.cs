@@ -144,7 +144,7 @@ namespace Elmelio.Dts.Design.Controls
 
 		/// <summary>
 		/// When mapping an input column in InputColumnSelection or InputColumnSelectionWithOutputProperties modes,
-		/// this UsageType will be used on the mapping.  The default is READONLY.
+		/// this UsageType will be used on the mapping.  The default is UT_READONLY.
 		/// </summary>
 		[System.CLSCompliant(false)]
 		public DTSUsageType UsageType
@@ -247,8 +247,8 @@ namespace Elmelio.Dts.Design.Controls
 			for (int i= 0; i < dtsVirtualInputColumnCollection.Count; i++) 
 			{
 				IDTSVirtualInputColumn100 dtsVirtualInputColumn = dtsVirtualInputColumnCollection[i];
-				// Only columns already in use (READONLY or READWRITE) are pre-loaded as grid rows;
-				// UNUSED virtual columns stay unticked in the upper list.
+				// Only columns already in use (UT_READONLY or UT_READWRITE) are pre-loaded as grid rows;
+				// UT_IGNORED virtual columns stay unticked in the upper list.
 				if (dtsVirtualInputColumn.UsageType == DTSUsageType.UT_READONLY || 
 					dtsVirtualInputColumn.UsageType == DTSUsageType.UT_READWRITE)
 				{
@@ -584,7 +584,7 @@ namespace Elmelio.Dts.Design.Controls
 					IDTSVirtualInputColumn100 dtsVirtualInputColumn = dtsVirtualInput.VirtualInputColumnCollection.GetVirtualInputColumnByLineageID(e.DtsColumnLineageID);
 					try 
 					{
-						// The input column is set UNUSED only after the user confirmed, and the
+						// The input column is set UT_IGNORED only after the user confirmed, and the
 						// grid row is removed only when that succeeds.
 						_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, DTSUsageType.UT_IGNORED);
 					}
