@@ -1,2 +1,3 @@
+// Stands in for the SSIS host API (not the real product): the designer namespace that RegisterWizard.cs and
+// DtsUIPropertyGridObjectBase.cs import; nothing of it is used, so it only has to exist.
 namespace Microsoft.DataTransformationServices.Design { internal static class NamespacePlaceholder { } }
-namespace Microsoft.SqlServer.Dts.Design { internal static class NamespacePlaceholder { } }
