@@ -27,6 +27,16 @@ namespace Elmelio.Dts.Example
 
         public static int Execute(string[] args, TextWriter output)
         {
+            return Execute(args, output, null);
+        }
+
+        /// <summary>
+        /// As Execute; edit, when given, gets the data flow, the component and the package's
+        /// variables before validation, as the designer opens a component's editor before the
+        /// package runs.
+        /// </summary>
+        public static int Execute(string[] args, TextWriter output, Action<DataFlow, PipelineComponent, Variables> edit)
+        {
             string[] columns = null;
             List<object[]> rows = new List<object[]>();
             Dictionary<string, string> properties = new Dictionary<string, string>();
@@ -82,6 +92,10 @@ namespace Elmelio.Dts.Example
             {
                 component.CustomPropertyCollection[property.Key].Value = property.Value;
             }
+            if (edit != null)
+            {
+                edit(dataFlow, rowNumber, variables);
+            }
 
             DTSValidationStatus status = rowNumber.Validate();
             output.WriteLine("Validation: " + status);
@@ -104,7 +118,9 @@ namespace Elmelio.Dts.Example
                 output.WriteLine(string.Join("\t", row));
             }
             PrintEvents(dataFlow, output);
-            if (variableName != null)
+            // The variable the component wrote: the one named by variable=, or the editor's choice.
+            variableName = (string)component.CustomPropertyCollection["OutputVariable"].Value;
+            if (variableName.Length > 0)
             {
                 output.WriteLine(variables[variableName].QualifiedName + " = " + variables[variableName].Value);
             }

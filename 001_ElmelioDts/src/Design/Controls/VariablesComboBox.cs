@@ -85,9 +85,9 @@ namespace Elmelio.Dts.Design.Controls
                     {
                         Items.Add(variableItem);
                         // Selection compares by reference against the Variable from the
-                        // collection. Setting SelectedItem raises SelectedIndexChanged, so a
-                        // matched variable is written back to the component property during
-                        // population.
+                        // collection. Setting SelectedItem raises SelectedIndexChanged, so with
+                        // PersistComponentChanges a matched variable is written back to the
+                        // component property during population.
                         if (selectedVariable == variable)
                             SelectedItem = variableItem;
                     }
@@ -256,8 +256,10 @@ namespace Elmelio.Dts.Design.Controls
                     AddNewVariable();
 
             // This runs after AddNewVariable, so the property receives the newly selected
-            // variable, or the cleared text if creation was cancelled.
-            SetComponentProperty();
+            // variable, or the cleared text if creation was cancelled. Without
+            // PersistComponentChanges the owner calls SetComponentProperty when it commits.
+            if (_persistComponentChanges)
+                SetComponentProperty();
         }
 
         protected override void OnDropDown(EventArgs e)
