@@ -1,0 +1,54 @@
+// Example host: opens the Row Number transform's editor as the designer does (see README).
+using System;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Reflection;
+using Microsoft.SqlServer.Dts.Design;
+using Microsoft.SqlServer.Dts.Pipeline;
+using Microsoft.SqlServer.Dts.Pipeline.Design;
+using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
+using Microsoft.SqlServer.Dts.Runtime;
+using Microsoft.SqlServer.Dts.Runtime.Design;
+
+namespace Elmelio.Dts.Example
+{
+    /// <summary>
+    /// rownumbereditor takes rownumber's arguments and builds the same data flow; before it runs,
+    /// the Row Number component's editor opens (UITypeName resolved, Initialize, Edit), and the
+    /// component's properties are printed when it closes. The run that follows uses them.
+    /// </summary>
+    public static class RowNumberEditorCommand
+    {
+        public static int Run(string[] args)
+        {
+            return Execute(args, Console.Out);
+        }
+
+        public static int Execute(string[] args, TextWriter output)
+        {
+            return RowNumberCommand.Execute(args, output, (dataFlow, component, variables) => Edit(dataFlow, component, variables, output));
+        }
+
+        private static void Edit(DataFlow dataFlow, PipelineComponent component, Variables variables, TextWriter output)
+        {
+            // The designer creates the editor that the component's attribute names. These
+            // assemblies are not signed with the vendor's key, so type and assembly names alone
+            // are matched.
+            DtsPipelineComponentAttribute attribute = (DtsPipelineComponentAttribute)Attribute.GetCustomAttribute(component.GetType(), typeof(DtsPipelineComponentAttribute));
+            Type uiType = Type.GetType(attribute.UITypeName, name => Assembly.Load(name.Name), null, true);
+            IDtsComponentUI ui = (IDtsComponentUI)Activator.CreateInstance(uiType);
+
+            ServiceContainer services = new ServiceContainer();
+            services.AddService(typeof(IDtsVariableService), new VariableService(variables));
+            services.AddService(typeof(IErrorCollectionService), new ErrorCollectionService(dataFlow));
+            ui.Initialize(component.ComponentMetaData, services);
+            bool accepted = ui.Edit(null, variables, new Connections());
+
+            output.WriteLine("Editor: " + (accepted ? "OK" : "Cancel"));
+            foreach (IDTSCustomProperty100 property in component.ComponentMetaData.CustomPropertyCollection)
+            {
+                output.WriteLine(property.Name + " = " + property.Value);
+            }
+        }
+    }
+}
