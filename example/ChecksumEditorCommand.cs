@@ -26,22 +26,9 @@ namespace Elmelio.Dts.Example
 
         public static int Run(string[] args)
         {
-            string[] columns = null;
-            string[] use = new string[0];
-            foreach (string arg in args)
-            {
-                int eq = arg.IndexOf('=');
-                string key = eq < 0 ? arg : arg.Substring(0, eq);
-                string value = eq < 0 ? null : arg.Substring(eq + 1);
-                if (key == "columns" && value != null) columns = value.Split(',');
-                else if (key == "use" && value != null) use = value.Split(',');
-                else
-                {
-                    Console.WriteLine(Usage);
-                    return 2;
-                }
-            }
-            if (columns == null || use.Except(columns).Any())
+            DataFlowCommandLine commandLine = DataFlowCommandLine.Parse(args, "use");
+            string[] use = commandLine == null ? null : commandLine.List("use") ?? new string[0];
+            if (commandLine == null || use.Except(commandLine.Columns).Any())
             {
                 Console.WriteLine(Usage);
                 return 2;
@@ -49,14 +36,7 @@ namespace Elmelio.Dts.Example
 
             Variables variables = new Variables("\\Package");
             DataFlow dataFlow = new DataFlow(new VariableDispenser(variables));
-            IDTSOutput100 sourceOutput = dataFlow.AddComponent("Source").OutputCollection.New();
-            sourceOutput.Name = "Source Output";
-            foreach (string name in columns)
-            {
-                IDTSOutputColumn100 column = sourceOutput.OutputColumnCollection.New();
-                column.Name = name;
-                column.SetDataTypeProperties(DataType.DT_WSTR, 50, 0, 0, 0);
-            }
+            IDTSOutput100 sourceOutput = commandLine.AddSource(dataFlow);
             ChecksumTransform checksum = new ChecksumTransform();
             IDTSComponentMetaData100 component = dataFlow.AddComponent(checksum);
             checksum.ProvideComponentProperties();
@@ -68,7 +48,7 @@ namespace Elmelio.Dts.Example
                 checksum.SetUsageType(input.ID, input.GetVirtualInput(), lineageID, DTSUsageType.UT_READONLY);
             }
 
-            IDtsComponentUI editor = (IDtsComponentUI)Activator.CreateInstance(ResolveEditor(typeof(ChecksumTransform)));
+            IDtsComponentUI editor = (IDtsComponentUI)Activator.CreateInstance(DataFlowCommandLine.ResolveEditor(typeof(ChecksumTransform)));
             ServiceContainer services = new ServiceContainer();
             services.AddService(typeof(IErrorCollectionService), new ErrorCollectionService(dataFlow));
             editor.Initialize(component, services);
@@ -77,17 +57,6 @@ namespace Elmelio.Dts.Example
             Console.WriteLine("Edit returned: " + accepted);
             Console.WriteLine("Input columns: " + string.Join(", ", input.InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name + " (" + c.UsageType + ")")));
             return 0;
-        }
-
-        /// <summary>
-        /// The editor type the component's UITypeName names. The assemblies are not signed with
-        /// the vendor's key, so the type is found by its name in the assembly of that simple name.
-        /// </summary>
-        private static Type ResolveEditor(Type componentType)
-        {
-            DtsPipelineComponentAttribute attribute = (DtsPipelineComponentAttribute)Attribute.GetCustomAttribute(componentType, typeof(DtsPipelineComponentAttribute));
-            string[] parts = attribute.UITypeName.Split(',');
-            return Assembly.Load(parts[1].Trim()).GetType(parts[0].Trim(), true);
         }
     }
 }

@@ -37,51 +37,27 @@ namespace Elmelio.Dts.Example
         /// </summary>
         public static int Execute(string[] args, TextWriter output, Action<DataFlow, PipelineComponent, Variables> edit)
         {
-            string[] columns = null;
-            List<object[]> rows = new List<object[]>();
-            Dictionary<string, string> properties = new Dictionary<string, string>();
-            string variableName = null;
-            foreach (string arg in args)
-            {
-                int eq = arg.IndexOf('=');
-                string key = eq < 0 ? arg : arg.Substring(0, eq);
-                string value = eq < 0 ? null : arg.Substring(eq + 1);
-                if (key == "columns" && value != null) columns = value.Split(',');
-                else if (key == "row" && value != null) rows.Add(value.Split(','));
-                else if (key == "seed" && value != null) properties["Seed"] = value;
-                else if (key == "increment" && value != null) properties["Increment"] = value;
-                else if (key == "variable" && value != null) variableName = value;
-                else
-                {
-                    output.WriteLine(Usage);
-                    return 2;
-                }
-            }
-            if (columns == null || rows.Any(r => r.Length != columns.Length))
+            DataFlowCommandLine commandLine = DataFlowCommandLine.Parse(args, "seed", "increment", "variable");
+            if (commandLine == null)
             {
                 output.WriteLine(Usage);
                 return 2;
             }
+            Dictionary<string, string> properties = new Dictionary<string, string>();
+            string value;
+            if (commandLine.Options.TryGetValue("seed", out value)) properties["Seed"] = value;
+            if (commandLine.Options.TryGetValue("increment", out value)) properties["Increment"] = value;
 
             // The package: its variables and the data flow.
             Variables variables = new Variables("\\Package");
-            if (variableName != null)
+            if (commandLine.Options.TryGetValue("variable", out value))
             {
-                string[] parts = variableName.Split(new[] { "::" }, StringSplitOptions.None);
+                string[] parts = value.Split(new[] { "::" }, StringSplitOptions.None);
                 variables.Add(parts.Length == 2 ? parts[0] : "User", parts[parts.Length - 1], 0);
-                properties["OutputVariable"] = variableName;
+                properties["OutputVariable"] = value;
             }
             DataFlow dataFlow = new DataFlow(new VariableDispenser(variables));
-
-            IDTSComponentMetaData100 source = dataFlow.AddComponent("Source");
-            IDTSOutput100 sourceOutput = source.OutputCollection.New();
-            sourceOutput.Name = "Source Output";
-            foreach (string name in columns)
-            {
-                IDTSOutputColumn100 column = sourceOutput.OutputColumnCollection.New();
-                column.Name = name;
-                column.SetDataTypeProperties(DataType.DT_WSTR, 50, 0, 0, 0);
-            }
+            IDTSOutput100 sourceOutput = commandLine.AddSource(dataFlow);
 
             RowNumberTransform rowNumber = new RowNumberTransform();
             IDTSComponentMetaData100 component = dataFlow.AddComponent(rowNumber);
@@ -101,36 +77,30 @@ namespace Elmelio.Dts.Example
             output.WriteLine("Validation: " + status);
             if (status != DTSValidationStatus.VS_ISVALID)
             {
-                PrintEvents(dataFlow, output);
+                DataFlowCommandLine.PrintEvents(dataFlow, output);
                 output.WriteLine("Nothing was run.");
                 return 1;
             }
 
-            PipelineBuffer buffer = dataFlow.CreateBuffer(input, rows);
+            PipelineBuffer buffer = dataFlow.CreateBuffer(input, commandLine.Rows);
             rowNumber.PreExecute();
             rowNumber.ProcessInput(input.ID, buffer);
             rowNumber.PostExecute();
 
-            IEnumerable<string> header = columns.Concat(component.OutputCollection[0].OutputColumnCollection.Cast<IDTSOutputColumn100>().Select(c => c.Name));
+            IEnumerable<string> header = commandLine.Columns.Concat(component.OutputCollection[0].OutputColumnCollection.Cast<IDTSOutputColumn100>().Select(c => c.Name));
             output.WriteLine(string.Join("\t", header));
             foreach (object[] row in buffer.Rows)
             {
                 output.WriteLine(string.Join("\t", row));
             }
-            PrintEvents(dataFlow, output);
+            DataFlowCommandLine.PrintEvents(dataFlow, output);
             // The variable the component wrote: the one named by variable=, or the editor's choice.
-            variableName = (string)component.CustomPropertyCollection["OutputVariable"].Value;
+            string variableName = (string)component.CustomPropertyCollection["OutputVariable"].Value;
             if (variableName.Length > 0)
             {
                 output.WriteLine(variables[variableName].QualifiedName + " = " + variables[variableName].Value);
             }
             return dataFlow.Errors.Count == 0 ? 0 : 1;
-        }
-
-        private static void PrintEvents(DataFlow dataFlow, TextWriter output)
-        {
-            foreach (string error in dataFlow.Errors) output.WriteLine("Error: " + error);
-            foreach (string warning in dataFlow.Warnings) output.WriteLine("Warning: " + warning);
         }
     }
 }

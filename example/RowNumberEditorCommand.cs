@@ -31,12 +31,8 @@ namespace Elmelio.Dts.Example
 
         private static void Edit(DataFlow dataFlow, PipelineComponent component, Variables variables, TextWriter output)
         {
-            // The designer creates the editor that the component's attribute names. These
-            // assemblies are not signed with the vendor's key, so type and assembly names alone
-            // are matched.
-            DtsPipelineComponentAttribute attribute = (DtsPipelineComponentAttribute)Attribute.GetCustomAttribute(component.GetType(), typeof(DtsPipelineComponentAttribute));
-            Type uiType = Type.GetType(attribute.UITypeName, name => Assembly.Load(name.Name), null, true);
-            IDtsComponentUI ui = (IDtsComponentUI)Activator.CreateInstance(uiType);
+            // The designer creates the editor that the component's attribute names.
+            IDtsComponentUI ui = (IDtsComponentUI)Activator.CreateInstance(DataFlowCommandLine.ResolveEditor(component.GetType()));
 
             ServiceContainer services = new ServiceContainer();
             services.AddService(typeof(IDtsVariableService), new VariableService(variables));
