@@ -161,7 +161,7 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
         , DisplayName( "Output Variable Name" )
         , Category( "2 Options" )
         , PropertyOrder( 3 )
-        , InputType( InputTypeOption.Variable )
+        , InputType( InputTypeOption.Variable, VariableTypeFilter = new TypeCode[] { TypeCode.String } )
         , System.ComponentModel.Editor( typeof( DtsInputTypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )
         ]
         public string OutputVariableName
@@ -206,7 +206,7 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
         [ Description( "The path to watch for new files." )
         , Category( "3 Path" )
         , PropertyOrder( 2 )
-        , InputType( "PathInputType", "FILE", "Folder", DirectInputType.UiPathEditor )
+        , InputType( "PathInputType", "FILE", "Folder", DirectInputType.UiPathEditor, VariableTypeFilter = new TypeCode[] { TypeCode.String } )
         , System.ComponentModel.Editor( typeof( DtsInputTypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )
         , PropertyAttributesProvider( "PathDynamicPropertyAttributesProvider" )
         ]

@@ -55,7 +55,7 @@ namespace Elmelio.Dts.Design.Controls
             this.panelWorkArea = new System.Windows.Forms.Panel();
             this.propertyGrid = new System.Windows.Forms.PropertyGrid();
             this.panelPadding = new System.Windows.Forms.Panel();
-            this.borderedPanelHelp = new Elmelio.Dts.Design.BorderedPanel();
+            this.borderedPanelHelp = new Elmelio.Dts.Design.Controls.BorderedPanel();
             this.labelHelpText = new System.Windows.Forms.Label();
             this.labelHelpTitle = new System.Windows.Forms.Label();
             this.panelWorkArea.SuspendLayout();

@@ -477,7 +477,7 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
 						return f.FileName;
 					}
 				}
-				else if (dt == DirectInputType.OpenFolder)
+				else if (dt == DirectInputType.OpenFolder || dt == DirectInputType.UiPathEditor)
 				{
 					string val = "";
 					if (value != null)
