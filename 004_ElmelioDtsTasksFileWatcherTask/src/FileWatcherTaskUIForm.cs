@@ -34,6 +34,8 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
             _general = new PGridGeneralObject(taskHost, connectionService, variableService, expressions);
             propertyGridGeneral.SelectedObject = _general;
             expressionsPropertyGrid.Initialize(expressions);
+            // The footer's OK button closes the form only through formFooterBar_OKButtonClick.
+            formFooterBar.OKButton.DialogResult = DialogResult.None;
         }
         #endregion
 
@@ -48,8 +50,8 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
         }
 
         /// <summary>
-        /// The OK button has already set DialogResult OK; a failed write sets it back to None, so
-        /// the form stays open with the error shown.
+        /// Closes the form with OK once both are written; a failed write (an expression whose
+        /// value the property does not take) keeps it open with the error shown.
         /// </summary>
         private void formFooterBar_OKButtonClick(object sender, EventArgs e)
         {
@@ -57,10 +59,10 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
             {
                 _general.UpdateTaskHost();
                 expressionsPropertyGrid.UpdateTaskHost();
+                DialogResult = DialogResult.OK;
             }
             catch (ArgumentException ex)
             {
-                DialogResult = DialogResult.None;
                 formFooterBar.ErrorMessage.SetError(ex.InnerException == null ? ex.Message : ex.Message + " " + ex.InnerException.Message);
             }
         }
