@@ -50,10 +50,9 @@ namespace Elmelio.Dts.Example
         {
             DtsTaskAttribute attribute = (DtsTaskAttribute)Attribute.GetCustomAttribute(host.InnerObject.GetType(), typeof(DtsTaskAttribute));
             IDtsTaskUI ui = (IDtsTaskUI)Activator.CreateInstance(ResolveType(attribute.UITypeName));
-            DesignerServices designer = new DesignerServices(package);
             ServiceContainer services = new ServiceContainer();
-            services.AddService(typeof(IDtsConnectionService), designer);
-            services.AddService(typeof(IDtsVariableService), designer);
+            services.AddService(typeof(IDtsConnectionService), new ConnectionService(package.Connections));
+            services.AddService(typeof(IDtsVariableService), new VariableService(package.Variables));
             ui.Initialize(host, services);
             return (Form)ui.GetView();
         }
