@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Microsoft.SqlServer.Dts.Pipeline;
 using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
 using Microsoft.SqlServer.Dts.Runtime.Wrapper;
@@ -78,13 +77,12 @@ namespace Elmelio.Dts.Example
         }
 
         /// <summary>
-        /// The editor type that a component's UITypeName names. The assemblies are not signed with
-        /// the vendor's key, so type and assembly names alone are matched.
+        /// The editor type that a component's UITypeName names.
         /// </summary>
         public static Type ResolveEditor(Type componentType)
         {
             DtsPipelineComponentAttribute attribute = (DtsPipelineComponentAttribute)Attribute.GetCustomAttribute(componentType, typeof(DtsPipelineComponentAttribute));
-            return Type.GetType(attribute.UITypeName, name => Assembly.Load(name.Name), null, true);
+            return Program.ResolveUIType(attribute.UITypeName);
         }
     }
 }

@@ -3,7 +3,6 @@
 // Usage: filewatchereditor <folder>; the package is the filewatcher command's, the task watches the folder.
 using System;
 using System.ComponentModel.Design;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.SqlServer.Dts.Runtime;
 using Microsoft.SqlServer.Dts.Runtime.Design;
@@ -49,22 +48,12 @@ namespace Elmelio.Dts.Example
         public static Form OpenEditor(Package package, TaskHost host)
         {
             DtsTaskAttribute attribute = (DtsTaskAttribute)Attribute.GetCustomAttribute(host.InnerObject.GetType(), typeof(DtsTaskAttribute));
-            IDtsTaskUI ui = (IDtsTaskUI)Activator.CreateInstance(ResolveType(attribute.UITypeName));
+            IDtsTaskUI ui = (IDtsTaskUI)Activator.CreateInstance(Program.ResolveUIType(attribute.UITypeName));
             ServiceContainer services = new ServiceContainer();
             services.AddService(typeof(IDtsConnectionService), new ConnectionService(package.Connections));
             services.AddService(typeof(IDtsVariableService), new VariableService(package.Variables));
             ui.Initialize(host, services);
             return (Form)ui.GetView();
-        }
-
-        /// <summary>
-        /// "Type, Assembly, Version=..., Culture=..., PublicKeyToken=..." found by type and
-        /// assembly name alone: the plug-ins are not signed with the key the name gives.
-        /// </summary>
-        public static Type ResolveType(string assemblyQualifiedName)
-        {
-            string[] parts = assemblyQualifiedName.Split(',');
-            return Assembly.Load(parts[1].Trim()).GetType(parts[0].Trim(), true);
         }
     }
 }

@@ -20,5 +20,14 @@ namespace Elmelio.Dts.Example
             }
             return (int)command.GetMethod("Run").Invoke(null, new object[] { args.Skip(1).ToArray() });
         }
+
+        /// <summary>
+        /// The editor type that a plug-in's UITypeName names, as the designer resolves it. The
+        /// assemblies are not signed with the vendor's key, so type and assembly names alone are matched.
+        /// </summary>
+        public static Type ResolveUIType(string uiTypeName)
+        {
+            return Type.GetType(uiTypeName, name => Assembly.Load(name.Name), null, true);
+        }
     }
 }
