@@ -49,24 +49,11 @@ namespace Microsoft.SqlServer.Dts.Runtime
         }
     }
 
-    public class ConnectionEnumerator
+    public class ConnectionEnumerator : ListEnumerator<ConnectionManager>
     {
-        private readonly List<ConnectionManager> _connections;
-        private int _index = -1;
-
         internal ConnectionEnumerator(List<ConnectionManager> connections)
+            : base(connections)
         {
-            _connections = connections;
-        }
-
-        public ConnectionManager Current
-        {
-            get { return _connections[_index]; }
-        }
-
-        public bool MoveNext()
-        {
-            return ++_index < _connections.Count;
         }
     }
 }

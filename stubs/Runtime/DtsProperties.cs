@@ -45,24 +45,11 @@ namespace Microsoft.SqlServer.Dts.Runtime
         }
     }
 
-    public class PropertyEnumerator
+    public class PropertyEnumerator : ListEnumerator<DtsProperty>
     {
-        private readonly List<DtsProperty> _properties;
-        private int _index = -1;
-
         internal PropertyEnumerator(List<DtsProperty> properties)
+            : base(properties)
         {
-            _properties = properties;
-        }
-
-        public DtsProperty Current
-        {
-            get { return _properties[_index]; }
-        }
-
-        public bool MoveNext()
-        {
-            return ++_index < _properties.Count;
         }
     }
 

@@ -155,24 +155,11 @@ namespace Microsoft.SqlServer.Dts.Runtime
         #endregion
     }
 
-    public class VariableEnumerator
+    public class VariableEnumerator : ListEnumerator<Variable>
     {
-        private readonly List<Variable> _variables;
-        private int _index = -1;
-
         internal VariableEnumerator(List<Variable> variables)
+            : base(variables)
         {
-            _variables = variables;
-        }
-
-        public Variable Current
-        {
-            get { return _variables[_index]; }
-        }
-
-        public bool MoveNext()
-        {
-            return ++_index < _variables.Count;
         }
     }
 }
