@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -34,21 +33,20 @@ namespace Elmelio.Dts.Design.Controls
         /// </summary>
         public void RemoveColumnsControl()
         {
-            for (int i = ((ICollection)_columnsControlCollection).Count - 1; i >= 0; i--)
+            foreach (DtsColumnsForm columnsForm in _columnsControlCollection)
             {
-                DtsColumnsForm columnsForm = _columnsControlCollection[i];
-                _columnsControlCollection.Remove(i);
                 Controls.Remove(columnsForm);
                 columnsForm.Dispose();
             }
+            _columnsControlCollection.Clear();
         }
 
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            for (int i = 0; i < ((ICollection)_columnsControlCollection).Count; i++)
+            foreach (DtsColumnsForm columnsForm in _columnsControlCollection)
             {
-                _columnsControlCollection[i].SetSize();
+                columnsForm.SetSize();
             }
         }
     }
