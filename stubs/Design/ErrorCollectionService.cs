@@ -13,8 +13,7 @@ namespace Microsoft.SqlServer.Dts.Design
     public sealed class ErrorCollectionService : IErrorCollectionService
     {
         private readonly DataFlow _flow;
-        private int _firstError;
-        private int _firstWarning;
+        private int _first;
 
         public ErrorCollectionService(DataFlow flow)
         {
@@ -23,44 +22,42 @@ namespace Microsoft.SqlServer.Dts.Design
 
         public void ClearErrors()
         {
-            _firstError = _flow.Errors.Count;
-            _firstWarning = _flow.Warnings.Count;
+            _first = _flow.Messages.Count;
         }
 
         /// <summary>
-        /// The collected descriptions, one a line (there are no codes to leave out).
+        /// The collected descriptions, one a line; without descriptionOnly each begins with its code.
         /// </summary>
         public string GetErrorMessage(bool descriptionOnly)
         {
-            return string.Join("\n", GetErrors().Select(e => e.Description));
+            return string.Join("\n", GetErrors().Select(e => descriptionOnly ? e.Description : e.ErrorCode + ", " + e.Description));
         }
 
+        /// <summary>
+        /// The errors and warnings in the order they were fired.
+        /// </summary>
         public IList<IComponentErrorInfo> GetErrors()
         {
-            return _flow.Errors.Skip(_firstError).Select(d => (IComponentErrorInfo)new ComponentErrorInfo(TraceLevel.Error, d))
-                .Concat(_flow.Warnings.Skip(_firstWarning).Select(d => new ComponentErrorInfo(TraceLevel.Warning, d)))
-                .ToList();
+            return _flow.Messages.Skip(_first).ToList();
         }
+    }
 
-        private sealed class ComponentErrorInfo : IComponentErrorInfo
+    /// <summary>
+    /// One error or warning a component of a data flow fired.
+    /// </summary>
+    internal sealed class ComponentErrorInfo : IComponentErrorInfo
+    {
+        internal ComponentErrorInfo(TraceLevel level, int errorCode, string description)
         {
-            internal ComponentErrorInfo(TraceLevel level, string description)
-            {
-                Level = level;
-                Description = description;
-            }
-
-            public TraceLevel Level { get; private set; }
-
-            /// <summary>
-            /// The data flow keeps no codes, so every entry has 0.
-            /// </summary>
-            public int ErrorCode
-            {
-                get { return 0; }
-            }
-
-            public string Description { get; private set; }
+            Level = level;
+            ErrorCode = errorCode;
+            Description = description;
         }
+
+        public TraceLevel Level { get; private set; }
+
+        public int ErrorCode { get; private set; }
+
+        public string Description { get; private set; }
     }
 }

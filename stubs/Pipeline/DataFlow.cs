@@ -1,7 +1,9 @@
 // Stands in for the SSIS host API (Microsoft.SqlServer.Dts.Pipeline); not the real product.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using Microsoft.SqlServer.Dts.Design;
 using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
 using Microsoft.SqlServer.Dts.Runtime;
 using Microsoft.SqlServer.Dts.Runtime.Wrapper;
@@ -31,8 +33,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline
         public DataFlow(VariableDispenser variableDispenser)
         {
             _variableDispenser = DtsConvert.GetExtendedInterface(variableDispenser);
-            Errors = new List<string>();
-            Warnings = new List<string>();
+            Messages = new List<IComponentErrorInfo>();
         }
 
         #endregion
@@ -42,9 +43,20 @@ namespace Microsoft.SqlServer.Dts.Pipeline
         /// <summary>
         /// Errors fired by the components, as "subcomponent: description".
         /// </summary>
-        public IList<string> Errors { get; private set; }
+        public IList<string> Errors
+        {
+            get { return Descriptions(TraceLevel.Error); }
+        }
 
-        public IList<string> Warnings { get; private set; }
+        public IList<string> Warnings
+        {
+            get { return Descriptions(TraceLevel.Warning); }
+        }
+
+        /// <summary>
+        /// The errors and warnings fired by the components, in the order they were fired.
+        /// </summary>
+        internal List<IComponentErrorInfo> Messages { get; private set; }
 
         #endregion
 
@@ -133,6 +145,11 @@ namespace Microsoft.SqlServer.Dts.Pipeline
         internal int NextId()
         {
             return ++_lastId;
+        }
+
+        private IList<string> Descriptions(TraceLevel level)
+        {
+            return Messages.Where(m => m.Level == level).Select(m => m.Description).ToList();
         }
 
         /// <summary>

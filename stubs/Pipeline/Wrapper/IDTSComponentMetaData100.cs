@@ -1,5 +1,7 @@
 // Stands in for the SSIS host API (Microsoft.SqlServer.Dts.Pipeline.Wrapper); not the real product.
+using System.Diagnostics;
 using System.Linq;
+using Microsoft.SqlServer.Dts.Design;
 
 namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 {
@@ -80,12 +82,12 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         public void FireError(int errorCode, string subComponent, string description, string helpFile, int helpContext, out bool cancel)
         {
             cancel = false;
-            Flow.Errors.Add(subComponent + ": " + description);
+            Flow.Messages.Add(new ComponentErrorInfo(TraceLevel.Error, errorCode, subComponent + ": " + description));
         }
 
         public void FireWarning(int warningCode, string subComponent, string description, string helpFile, int helpContext)
         {
-            Flow.Warnings.Add(subComponent + ": " + description);
+            Flow.Messages.Add(new ComponentErrorInfo(TraceLevel.Warning, warningCode, subComponent + ": " + description));
         }
 
         public void RemoveInvalidInputColumns()
