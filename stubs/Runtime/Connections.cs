@@ -29,7 +29,7 @@ namespace Microsoft.SqlServer.Dts.Runtime
         {
             get
             {
-                ConnectionManager connection = _connections.Find(c => c.Name == index || c.ID == index);
+                ConnectionManager connection = Find(index);
                 if (connection == null)
                 {
                     throw new ArgumentException(string.Format("The connection {0} does not exist.", index));
@@ -40,12 +40,20 @@ namespace Microsoft.SqlServer.Dts.Runtime
 
         public bool Contains(string index)
         {
-            return _connections.Exists(c => c.Name == index || c.ID == index);
+            return Find(index) != null;
         }
 
         public ConnectionEnumerator GetEnumerator()
         {
             return new ConnectionEnumerator(_connections);
+        }
+
+        /// <summary>
+        /// The connection with that name or ID, or null when there is none.
+        /// </summary>
+        internal ConnectionManager Find(string nameOrId)
+        {
+            return _connections.Find(c => c.Name == nameOrId || c.ID == nameOrId);
         }
     }
 

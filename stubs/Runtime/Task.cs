@@ -64,17 +64,7 @@ namespace Microsoft.SqlServer.Dts.Runtime
 
         private static ConnectionManager FindConnection(Connections connections, string nameOrId)
         {
-            if (connections == null || nameOrId == null)
-                return null;
-
-            ConnectionEnumerator enumerator = connections.GetEnumerator();
-            while (enumerator.MoveNext())
-            {
-                ConnectionManager connection = enumerator.Current;
-                if (connection.ID == nameOrId || connection.Name == nameOrId)
-                    return connection;
-            }
-            return null;
+            return connections == null || nameOrId == null ? null : connections.Find(nameOrId);
         }
     }
 }
