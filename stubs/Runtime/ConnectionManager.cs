@@ -10,15 +10,16 @@ namespace Microsoft.SqlServer.Dts.Runtime
     public class ConnectionManager
     {
         private readonly string _id = Guid.NewGuid().ToString("B").ToUpperInvariant();
+        private readonly string _connectionString;
 
         internal ConnectionManager(string name, string creationName, string connectionString)
         {
             Name = name;
             CreationName = creationName;
-            ConnectionString = connectionString;
+            _connectionString = connectionString;
         }
 
-        public string Name { get; set; }
+        public string Name { get; private set; }
 
         public string ID
         {
@@ -29,8 +30,6 @@ namespace Microsoft.SqlServer.Dts.Runtime
         /// The kind of connection, e.g. FILE.
         /// </summary>
         public string CreationName { get; private set; }
-
-        public string ConnectionString { get; set; }
 
         /// <summary>
         /// For a FILE connection: whether its path names an existing file or an existing folder.
@@ -44,7 +43,7 @@ namespace Microsoft.SqlServer.Dts.Runtime
 
         public object AcquireConnection(object txn)
         {
-            return ConnectionString;
+            return _connectionString;
         }
     }
 }
