@@ -65,7 +65,6 @@ namespace Microsoft.SqlServer.Dts.Pipeline
             IDTSOutput100 output = ComponentMetaData.OutputCollection.GetObjectByID(outputID);
             OutputColumn column = (OutputColumn)((OutputColumnCollection)output.OutputColumnCollection).InsertAt(outputColumnIndex);
             column.Name = name;
-            column.Description = description;
             return column;
         }
 

@@ -11,17 +11,17 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
     {
         int ID { get; }
 
-        string Name { get; set; }
+        string Name { get; }
 
-        DataType DataType { get; set; }
+        DataType DataType { get; }
 
-        int Length { get; set; }
+        int Length { get; }
 
-        int Precision { get; set; }
+        int Precision { get; }
 
-        int Scale { get; set; }
+        int Scale { get; }
 
-        int CodePage { get; set; }
+        int CodePage { get; }
 
         IDTSCustomPropertyCollection100 CustomPropertyCollection { get; }
     }
@@ -32,41 +32,17 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         IDTSExternalMetadataColumn100 this[int index] { get; }
 
-        IDTSExternalMetadataColumn100 New();
-
         IDTSExternalMetadataColumn100 GetObjectByID(int id);
     }
 
-    internal sealed class ExternalMetadataColumn : MetaDataObject, IDTSExternalMetadataColumn100
-    {
-        internal ExternalMetadataColumn(MetaDataObject owner)
-            : base(owner.Flow)
-        {
-        }
-
-        public DataType DataType { get; set; }
-
-        public int Length { get; set; }
-
-        public int Precision { get; set; }
-
-        public int Scale { get; set; }
-
-        public int CodePage { get; set; }
-    }
-
+    /// <summary>
+    /// The stand-in's data flow has no external sources, so the collection stays empty.
+    /// </summary>
     internal sealed class ExternalMetadataColumnCollection : MetaDataCollection<IDTSExternalMetadataColumn100>, IDTSExternalMetadataColumnCollection100
     {
-        private readonly MetaDataObject _owner;
-
-        internal ExternalMetadataColumnCollection(MetaDataObject owner)
-        {
-            _owner = owner;
-        }
-
         protected override IDTSExternalMetadataColumn100 Create()
         {
-            return new ExternalMetadataColumn(_owner);
+            throw new System.InvalidOperationException("The data flow has no external sources to describe columns.");
         }
     }
 }

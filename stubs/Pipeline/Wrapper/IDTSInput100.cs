@@ -51,7 +51,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         {
             Component = component;
             InputColumnCollection = new InputColumnCollection(this);
-            ExternalMetadataColumnCollection = new ExternalMetadataColumnCollection(this);
+            ExternalMetadataColumnCollection = new ExternalMetadataColumnCollection();
         }
 
         internal ComponentMetaData Component { get; private set; }

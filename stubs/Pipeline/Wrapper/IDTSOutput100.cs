@@ -44,7 +44,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
         {
             Component = component;
             OutputColumnCollection = new OutputColumnCollection(this);
-            ExternalMetadataColumnCollection = new ExternalMetadataColumnCollection(this);
+            ExternalMetadataColumnCollection = new ExternalMetadataColumnCollection();
         }
 
         internal ComponentMetaData Component { get; private set; }

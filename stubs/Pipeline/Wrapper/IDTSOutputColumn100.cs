@@ -69,8 +69,6 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         internal Output Output { get; private set; }
 
-        internal string Description { get; set; }
-
         public int LineageID
         {
             get { return ID; }
