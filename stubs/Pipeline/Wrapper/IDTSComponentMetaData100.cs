@@ -19,7 +19,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         int Version { get; set; }
 
-        bool UsesDispositions { get; set; }
+        bool UsesDispositions { get; }
 
         /// <summary>
         /// False when an input column's upstream column (lineage ID) is no longer there.
@@ -63,7 +63,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         public int Version { get; set; }
 
-        public bool UsesDispositions { get; set; }
+        public bool UsesDispositions { get; }
 
         /// <summary>
         /// The pipeline component DataFlow.AddComponent created this metadata for, if any.

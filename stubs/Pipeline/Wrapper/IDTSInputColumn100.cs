@@ -37,9 +37,9 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         IDTSCustomPropertyCollection100 CustomPropertyCollection { get; }
 
-        DTSRowDisposition ErrorRowDisposition { get; set; }
+        DTSRowDisposition ErrorRowDisposition { get; }
 
-        DTSRowDisposition TruncationRowDisposition { get; set; }
+        DTSRowDisposition TruncationRowDisposition { get; }
     }
 
     public interface IDTSInputColumnCollection100 : IEnumerable
@@ -86,9 +86,9 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         public int ExternalMetadataColumnID { get; internal set; }
 
-        public DTSRowDisposition ErrorRowDisposition { get; set; }
+        public DTSRowDisposition ErrorRowDisposition { get; }
 
-        public DTSRowDisposition TruncationRowDisposition { get; set; }
+        public DTSRowDisposition TruncationRowDisposition { get; }
     }
 
     /// <summary>

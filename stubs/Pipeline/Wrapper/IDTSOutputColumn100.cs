@@ -32,9 +32,9 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         IDTSCustomPropertyCollection100 CustomPropertyCollection { get; }
 
-        DTSRowDisposition ErrorRowDisposition { get; set; }
+        DTSRowDisposition ErrorRowDisposition { get; }
 
-        DTSRowDisposition TruncationRowDisposition { get; set; }
+        DTSRowDisposition TruncationRowDisposition { get; }
 
         void SetDataTypeProperties(DataType eDataType, int lLength, int lPrecision, int lScale, int lCodePage);
     }
@@ -86,9 +86,9 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         public int ExternalMetadataColumnID { get; internal set; }
 
-        public DTSRowDisposition ErrorRowDisposition { get; set; }
+        public DTSRowDisposition ErrorRowDisposition { get; }
 
-        public DTSRowDisposition TruncationRowDisposition { get; set; }
+        public DTSRowDisposition TruncationRowDisposition { get; }
 
         public void SetDataTypeProperties(DataType eDataType, int lLength, int lPrecision, int lScale, int lCodePage)
         {
