@@ -45,9 +45,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         public T New()
         {
-            T item = Create();
-            Items.Add(item);
-            return item;
+            return InsertAt(Items.Count);
         }
 
         /// <summary>
