@@ -84,7 +84,7 @@ namespace Microsoft.SqlServer.Dts.Pipeline.Wrapper
 
         public DTSUsageType UsageType { get; internal set; }
 
-        public int ExternalMetadataColumnID { get; internal set; }
+        public int ExternalMetadataColumnID { get; }
 
         public DTSRowDisposition ErrorRowDisposition { get; }
 
