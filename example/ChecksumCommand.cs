@@ -36,43 +36,28 @@ namespace Elmelio.Dts.Example
             }
 
             DataFlow dataFlow = new DataFlow(new VariableDispenser(new Variables("\\Package")));
-            IDTSOutput100 sourceOutput = commandLine.AddSource(dataFlow);
+            ChecksumTransform checksum = Add(dataFlow, commandLine, use);
+            output.WriteLine("Checksum of: " + string.Join(", ", checksum.ComponentMetaData.InputCollection[0].InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name)));
+            return commandLine.Run(dataFlow, checksum, output) && dataFlow.Errors.Count == 0 ? 0 : 1;
+        }
 
+        /// <summary>
+        /// Adds a Checksum transform behind the command line's source and chooses the columns
+        /// named, in that order, through the design-time component as the editor does.
+        /// </summary>
+        internal static ChecksumTransform Add(DataFlow dataFlow, DataFlowCommandLine commandLine, string[] use)
+        {
             ChecksumTransform checksum = new ChecksumTransform();
-            IDTSComponentMetaData100 component = dataFlow.AddComponent(checksum);
-            checksum.ProvideComponentProperties();
-            IDTSInput100 input = component.InputCollection[0];
-            dataFlow.Connect(sourceOutput, input);
-
-            CManagedComponentWrapper designTimeComponent = component.Instantiate();
+            IDTSOutput100 sourceOutput = commandLine.AddBehindSource(dataFlow, checksum);
+            IDTSInput100 input = checksum.ComponentMetaData.InputCollection[0];
+            CManagedComponentWrapper designTimeComponent = checksum.ComponentMetaData.Instantiate();
             IDTSVirtualInput100 virtualInput = input.GetVirtualInput();
             foreach (string name in use)
             {
                 int lineageID = sourceOutput.OutputColumnCollection.Cast<IDTSOutputColumn100>().First(c => c.Name == name).LineageID;
                 designTimeComponent.SetUsageType(input.ID, virtualInput, lineageID, DTSUsageType.UT_READONLY);
             }
-
-            DTSValidationStatus status = checksum.Validate();
-            output.WriteLine("Validation: " + status);
-            if (status != DTSValidationStatus.VS_ISVALID)
-            {
-                DataFlowCommandLine.PrintEvents(dataFlow, output);
-                output.WriteLine("Nothing was run.");
-                return 1;
-            }
-
-            PipelineBuffer buffer = dataFlow.CreateBuffer(input, commandLine.Rows);
-            checksum.PreExecute();
-            checksum.ProcessInput(input.ID, buffer);
-
-            output.WriteLine("Checksum of: " + string.Join(", ", input.InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name)));
-            output.WriteLine(string.Join("\t", commandLine.Columns.Concat(new[] { component.OutputCollection[0].OutputColumnCollection[0].Name })));
-            foreach (object[] row in buffer.Rows)
-            {
-                output.WriteLine(string.Join("\t", row));
-            }
-            DataFlowCommandLine.PrintEvents(dataFlow, output);
-            return dataFlow.Errors.Count == 0 ? 0 : 1;
+            return checksum;
         }
     }
 }

@@ -36,17 +36,8 @@ namespace Elmelio.Dts.Example
 
             Variables variables = new Variables("\\Package");
             DataFlow dataFlow = new DataFlow(new VariableDispenser(variables));
-            IDTSOutput100 sourceOutput = commandLine.AddSource(dataFlow);
-            ChecksumTransform checksum = new ChecksumTransform();
-            IDTSComponentMetaData100 component = dataFlow.AddComponent(checksum);
-            checksum.ProvideComponentProperties();
-            IDTSInput100 input = component.InputCollection[0];
-            dataFlow.Connect(sourceOutput, input);
-            foreach (string name in use)
-            {
-                int lineageID = sourceOutput.OutputColumnCollection.Cast<IDTSOutputColumn100>().First(c => c.Name == name).LineageID;
-                checksum.SetUsageType(input.ID, input.GetVirtualInput(), lineageID, DTSUsageType.UT_READONLY);
-            }
+            ChecksumTransform checksum = ChecksumCommand.Add(dataFlow, commandLine, use);
+            IDTSComponentMetaData100 component = checksum.ComponentMetaData;
 
             IDtsComponentUI editor = (IDtsComponentUI)Activator.CreateInstance(DataFlowCommandLine.ResolveEditor(typeof(ChecksumTransform)));
             ServiceContainer services = new ServiceContainer();
@@ -55,7 +46,7 @@ namespace Elmelio.Dts.Example
             bool accepted = editor.Edit(null, variables, new Connections());
 
             Console.WriteLine("Edit returned: " + accepted);
-            Console.WriteLine("Input columns: " + string.Join(", ", input.InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name + " (" + c.UsageType + ")")));
+            Console.WriteLine("Input columns: " + string.Join(", ", component.InputCollection[0].InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name + " (" + c.UsageType + ")")));
             return 0;
         }
     }

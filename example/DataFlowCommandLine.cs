@@ -55,9 +55,11 @@ namespace Elmelio.Dts.Example
         }
 
         /// <summary>
-        /// Adds a source component whose output has the string columns, and returns that output.
+        /// Adds a source component whose output has the string columns and, behind it, the
+        /// pipeline component (ProvideComponentProperties, its input attached to the source's
+        /// output). Returns the source's output.
         /// </summary>
-        public IDTSOutput100 AddSource(DataFlow dataFlow)
+        public IDTSOutput100 AddBehindSource(DataFlow dataFlow, PipelineComponent component)
         {
             IDTSOutput100 sourceOutput = dataFlow.AddComponent("Source").OutputCollection.New();
             sourceOutput.Name = "Source Output";
@@ -67,10 +69,45 @@ namespace Elmelio.Dts.Example
                 column.Name = name;
                 column.SetDataTypeProperties(DataType.DT_WSTR, 50, 0, 0, 0);
             }
+            dataFlow.AddComponent(component);
+            component.ProvideComponentProperties();
+            dataFlow.Connect(sourceOutput, component.ComponentMetaData.InputCollection[0]);
             return sourceOutput;
         }
 
-        public static void PrintEvents(DataFlow dataFlow, TextWriter output)
+        /// <summary>
+        /// Validates the component and, when it is valid, runs the rows through it (PreExecute,
+        /// ProcessInput, PostExecute) and prints them with its output columns. Prints the
+        /// validation status and the errors and warnings fired; returns whether it ran.
+        /// </summary>
+        public bool Run(DataFlow dataFlow, PipelineComponent component, TextWriter output)
+        {
+            DTSValidationStatus status = component.Validate();
+            output.WriteLine("Validation: " + status);
+            if (status != DTSValidationStatus.VS_ISVALID)
+            {
+                PrintEvents(dataFlow, output);
+                output.WriteLine("Nothing was run.");
+                return false;
+            }
+
+            IDTSInput100 input = component.ComponentMetaData.InputCollection[0];
+            PipelineBuffer buffer = dataFlow.CreateBuffer(input, Rows);
+            component.PreExecute();
+            component.ProcessInput(input.ID, buffer);
+            component.PostExecute();
+
+            IEnumerable<string> header = Columns.Concat(component.ComponentMetaData.OutputCollection[0].OutputColumnCollection.Cast<IDTSOutputColumn100>().Select(c => c.Name));
+            output.WriteLine(string.Join("\t", header));
+            foreach (object[] row in buffer.Rows)
+            {
+                output.WriteLine(string.Join("\t", row));
+            }
+            PrintEvents(dataFlow, output);
+            return true;
+        }
+
+        private static void PrintEvents(DataFlow dataFlow, TextWriter output)
         {
             foreach (string error in dataFlow.Errors) output.WriteLine("Error: " + error);
             foreach (string warning in dataFlow.Warnings) output.WriteLine("Warning: " + warning);

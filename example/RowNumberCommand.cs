@@ -57,13 +57,9 @@ namespace Elmelio.Dts.Example
                 properties["OutputVariable"] = value;
             }
             DataFlow dataFlow = new DataFlow(new VariableDispenser(variables));
-            IDTSOutput100 sourceOutput = commandLine.AddSource(dataFlow);
-
             RowNumberTransform rowNumber = new RowNumberTransform();
-            IDTSComponentMetaData100 component = dataFlow.AddComponent(rowNumber);
-            rowNumber.ProvideComponentProperties();
-            IDTSInput100 input = component.InputCollection[0];
-            dataFlow.Connect(sourceOutput, input);
+            commandLine.AddBehindSource(dataFlow, rowNumber);
+            IDTSComponentMetaData100 component = rowNumber.ComponentMetaData;
             foreach (KeyValuePair<string, string> property in properties)
             {
                 component.CustomPropertyCollection[property.Key].Value = property.Value;
@@ -73,27 +69,10 @@ namespace Elmelio.Dts.Example
                 edit(dataFlow, rowNumber, variables);
             }
 
-            DTSValidationStatus status = rowNumber.Validate();
-            output.WriteLine("Validation: " + status);
-            if (status != DTSValidationStatus.VS_ISVALID)
+            if (!commandLine.Run(dataFlow, rowNumber, output))
             {
-                DataFlowCommandLine.PrintEvents(dataFlow, output);
-                output.WriteLine("Nothing was run.");
                 return 1;
             }
-
-            PipelineBuffer buffer = dataFlow.CreateBuffer(input, commandLine.Rows);
-            rowNumber.PreExecute();
-            rowNumber.ProcessInput(input.ID, buffer);
-            rowNumber.PostExecute();
-
-            IEnumerable<string> header = commandLine.Columns.Concat(component.OutputCollection[0].OutputColumnCollection.Cast<IDTSOutputColumn100>().Select(c => c.Name));
-            output.WriteLine(string.Join("\t", header));
-            foreach (object[] row in buffer.Rows)
-            {
-                output.WriteLine(string.Join("\t", row));
-            }
-            DataFlowCommandLine.PrintEvents(dataFlow, output);
             // The variable the component wrote: the one named by variable=, or the editor's choice.
             string variableName = (string)component.CustomPropertyCollection["OutputVariable"].Value;
             if (variableName.Length > 0)
