@@ -4,10 +4,11 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build ElmelioDts.slnx -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
-export MONO_IOMAP=all
+log=$(mktemp)
+trap 'rm -f "$log"' EXIT
 set +e
-xvfb-run -a mono "$runner" tests/Elmelio.Dts.Tests/bin/Debug/net48/Elmelio.Dts.Tests.dll -noshadow -parallel none | tee /tmp/elmelio-tests.log
+xvfb-run -a mono "$runner" tests/Elmelio.Dts.Tests/bin/Debug/net48/Elmelio.Dts.Tests.dll -noshadow -parallel none | tee "$log"
 status=${PIPESTATUS[0]}
 set -e
-grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' /tmp/elmelio-tests.log | tail -1 | awk -F'[:,] *' '{ printf "%d passed, %d failed, %d skipped\n", $2-$6-$8-$4, $6+$4, $8 }'
+grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$log" | tail -1 | awk -F'[:,] *' '{ printf "%d passed, %d failed, %d skipped\n", $2-$6-$8-$4, $6+$4, $8 }'
 exit $status
