@@ -4,8 +4,11 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build ElmelioDts.slnx -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
-log=$(mktemp)
-trap 'rm -f "$log"' EXIT
+# The log and Mono's registry store (the regular expression editor's tests write the host's setup key) live in a temporary folder removed on exit.
+tmp=$(mktemp -d)
+trap 'rm -rf "$tmp"' EXIT
+log="$tmp/tests.log"
+export MONO_REGISTRY_PATH="$tmp/registry"
 set +e
 xvfb-run -a mono "$runner" tests/Elmelio.Dts.Tests/bin/Debug/net48/Elmelio.Dts.Tests.dll -noshadow -parallel none | tee "$log"
 status=${PIPESTATUS[0]}
