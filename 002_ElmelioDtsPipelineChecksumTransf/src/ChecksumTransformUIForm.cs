@@ -24,7 +24,6 @@ namespace Elmelio.Dts.Pipeline.ChecksumTransform
         [CLSCompliant(false)]
         public void Initialize(IDTSComponentMetaData100 componentMetaData, IServiceProvider serviceProvider)
         {
-            formFooterBar.ComponentMetaData = componentMetaData;
             dtsTransformControlsContainer.ErrorCollectionService = (IErrorCollectionService)serviceProvider.GetService(typeof(IErrorCollectionService));
             dtsTransformControlsContainer.ErrorMessage = formFooterBar.ErrorMessage;
             dtsTransformControlsContainer.DesignTimeComponent = componentMetaData.Instantiate();
