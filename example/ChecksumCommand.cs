@@ -1,13 +1,11 @@
 // Example host: a data flow of a source and the Checksum transform (see README).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Elmelio.Dts.Pipeline.ChecksumTransform;
 using Microsoft.SqlServer.Dts.Pipeline;
 using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
 using Microsoft.SqlServer.Dts.Runtime;
-using Microsoft.SqlServer.Dts.Runtime.Wrapper;
 
 namespace Elmelio.Dts.Example
 {

@@ -1,15 +1,10 @@
 // Example host: opens the Checksum transform's editor as the data-flow designer does (see README).
 using System;
-using System.ComponentModel.Design;
 using System.Linq;
-using System.Reflection;
 using Elmelio.Dts.Pipeline.ChecksumTransform;
-using Microsoft.SqlServer.Dts.Design;
 using Microsoft.SqlServer.Dts.Pipeline;
-using Microsoft.SqlServer.Dts.Pipeline.Design;
 using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
 using Microsoft.SqlServer.Dts.Runtime;
-using Microsoft.SqlServer.Dts.Runtime.Wrapper;
 
 namespace Elmelio.Dts.Example
 {
@@ -37,16 +32,10 @@ namespace Elmelio.Dts.Example
             Variables variables = new Variables("\\Package");
             DataFlow dataFlow = new DataFlow(new VariableDispenser(variables));
             ChecksumTransform checksum = ChecksumCommand.Add(dataFlow, commandLine, use);
-            IDTSComponentMetaData100 component = checksum.ComponentMetaData;
-
-            IDtsComponentUI editor = (IDtsComponentUI)Activator.CreateInstance(DataFlowCommandLine.ResolveEditor(typeof(ChecksumTransform)));
-            ServiceContainer services = new ServiceContainer();
-            services.AddService(typeof(IErrorCollectionService), new ErrorCollectionService(dataFlow));
-            editor.Initialize(component, services);
-            bool accepted = editor.Edit(null, variables, new Connections());
+            bool accepted = DataFlowCommandLine.Edit(dataFlow, checksum, variables);
 
             Console.WriteLine("Edit returned: " + accepted);
-            Console.WriteLine("Input columns: " + string.Join(", ", component.InputCollection[0].InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name + " (" + c.UsageType + ")")));
+            Console.WriteLine("Input columns: " + string.Join(", ", checksum.ComponentMetaData.InputCollection[0].InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name + " (" + c.UsageType + ")")));
             return 0;
         }
     }

@@ -1,10 +1,15 @@
 // Example host: what the data-flow commands share (see README).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
+using Microsoft.SqlServer.Dts.Design;
 using Microsoft.SqlServer.Dts.Pipeline;
+using Microsoft.SqlServer.Dts.Pipeline.Design;
 using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
+using Microsoft.SqlServer.Dts.Runtime;
+using Microsoft.SqlServer.Dts.Runtime.Design;
 using Microsoft.SqlServer.Dts.Runtime.Wrapper;
 
 namespace Elmelio.Dts.Example
@@ -114,12 +119,19 @@ namespace Elmelio.Dts.Example
         }
 
         /// <summary>
-        /// The editor type that a component's UITypeName names.
+        /// Opens the component's editor as the designer does: creates the type its UITypeName
+        /// names, initializes it with the component's metadata and a service provider holding the
+        /// designer's variable service and error collection, and returns what Edit returns.
         /// </summary>
-        public static Type ResolveEditor(Type componentType)
+        public static bool Edit(DataFlow dataFlow, PipelineComponent component, Variables variables)
         {
-            DtsPipelineComponentAttribute attribute = (DtsPipelineComponentAttribute)Attribute.GetCustomAttribute(componentType, typeof(DtsPipelineComponentAttribute));
-            return Program.ResolveUIType(attribute.UITypeName);
+            DtsPipelineComponentAttribute attribute = (DtsPipelineComponentAttribute)Attribute.GetCustomAttribute(component.GetType(), typeof(DtsPipelineComponentAttribute));
+            IDtsComponentUI editor = (IDtsComponentUI)Activator.CreateInstance(Program.ResolveUIType(attribute.UITypeName));
+            ServiceContainer services = new ServiceContainer();
+            services.AddService(typeof(IDtsVariableService), new VariableService(variables));
+            services.AddService(typeof(IErrorCollectionService), new ErrorCollectionService(dataFlow));
+            editor.Initialize(component.ComponentMetaData, services);
+            return editor.Edit(null, variables, new Connections());
         }
     }
 }

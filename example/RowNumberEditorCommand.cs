@@ -1,14 +1,9 @@
 // Example host: opens the Row Number transform's editor as the designer does (see README).
 using System;
-using System.ComponentModel.Design;
 using System.IO;
-using System.Reflection;
-using Microsoft.SqlServer.Dts.Design;
 using Microsoft.SqlServer.Dts.Pipeline;
-using Microsoft.SqlServer.Dts.Pipeline.Design;
 using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
 using Microsoft.SqlServer.Dts.Runtime;
-using Microsoft.SqlServer.Dts.Runtime.Design;
 
 namespace Elmelio.Dts.Example
 {
@@ -31,14 +26,7 @@ namespace Elmelio.Dts.Example
 
         private static void Edit(DataFlow dataFlow, PipelineComponent component, Variables variables, TextWriter output)
         {
-            // The designer creates the editor that the component's attribute names.
-            IDtsComponentUI ui = (IDtsComponentUI)Activator.CreateInstance(DataFlowCommandLine.ResolveEditor(component.GetType()));
-
-            ServiceContainer services = new ServiceContainer();
-            services.AddService(typeof(IDtsVariableService), new VariableService(variables));
-            services.AddService(typeof(IErrorCollectionService), new ErrorCollectionService(dataFlow));
-            ui.Initialize(component.ComponentMetaData, services);
-            bool accepted = ui.Edit(null, variables, new Connections());
+            bool accepted = DataFlowCommandLine.Edit(dataFlow, component, variables);
 
             output.WriteLine("Editor: " + (accepted ? "OK" : "Cancel"));
             foreach (IDTSCustomProperty100 property in component.ComponentMetaData.CustomPropertyCollection)
