@@ -10,7 +10,8 @@ trap 'rm -rf "$tmp"' EXIT
 log="$tmp/tests.log"
 export MONO_REGISTRY_PATH="$tmp/registry"
 set +e
-xvfb-run -a mono "$runner" tests/Elmelio.Dts.Tests/bin/Debug/net48/Elmelio.Dts.Tests.dll -noshadow -parallel none | tee "$log"
+# A window test that waits on a dialog that never comes fails the run instead of hanging it.
+timeout 1800 xvfb-run -a mono "$runner" tests/Elmelio.Dts.Tests/bin/Debug/net48/Elmelio.Dts.Tests.dll -noshadow -parallel none | tee "$log"
 status=${PIPESTATUS[0]}
 set -e
 grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$log" | tail -1 | awk -F'[:,] *' '{ printf "%d passed, %d failed, %d skipped\n", $2-$6-$8-$4, $6+$4, $8 }'
