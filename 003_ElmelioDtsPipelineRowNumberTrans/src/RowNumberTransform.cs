@@ -86,6 +86,7 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
         public override IDTSInputColumn100 SetUsageType(int inputID, IDTSVirtualInput100 virtualInput, int lineageID, DTSUsageType usageType)
         {
             IDTSVirtualInputColumn100 VirtualInputColumn = virtualInput.VirtualInputColumnCollection.GetVirtualInputColumnByLineageID(lineageID);
+            IDTSInputColumn100 InputColumn = null;
 
             // Read-only columns are refused because the row number is written back into the chosen
             // input column.
@@ -98,7 +99,7 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
             }
             if (usageType == DTSUsageType.UT_READWRITE)
             {
-                IDTSInputColumn100 InputColumn = base.SetUsageType(inputID, virtualInput, lineageID, usageType);
+                InputColumn = base.SetUsageType(inputID, virtualInput, lineageID, usageType);
 
                 // Existing custom properties are cleared so the column carries exactly one
                 // property, the marker ValidateOutputColumn looks for.
@@ -109,8 +110,8 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
                 SetCustomPropertyValues(customProperty);
             }
 
-            // Returns null for every usage type.
-            return null;
+            // Returns the input column made for UT_READWRITE, and null for UT_IGNORED.
+            return InputColumn;
         }
 
         [CLSCompliant(false)]
@@ -271,9 +272,7 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
         {
             // The counter is always one increment ahead after the last row, so step it back to the
             // last number issued; when no row was processed it still equals the seed and is kept.
-            // This test assumes a positive increment: with a negative increment the step-back is
-            // skipped and the value reported is one step past the last row.
-            if (_rowNumber > _seed)
+            if (_rowNumber != _seed)
             {
                 _rowNumber = _rowNumber - _increment;
             }
@@ -286,17 +285,22 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
 
                 VariableDispenser.LockOneForWrite(outputVariable.ToString(), ref writeVariables);
 
-                if (writeVariables.Count > 0)
+                try
                 {
-                    IDTSVariable100 var = writeVariables[0];
-                    // The number is converted to the variable's own type, so an Int64 or String
-                    // variable is accepted, and a type that cannot hold the value throws here.
-                    writeVariables[0].Value = Convert.ChangeType(_rowNumber, var.Value.GetType());
+                    if (writeVariables.Count > 0)
+                    {
+                        IDTSVariable100 var = writeVariables[0];
+                        // The number is converted to the variable's own type, so an Int64 or String
+                        // variable is accepted, and a type that cannot hold the value throws here.
+                        writeVariables[0].Value = Convert.ChangeType(_rowNumber, var.Value.GetType());
+                    }
                 }
-
-                // Unlock runs whether or not a variable was returned, so the write lock never
-                // outlives this method on the normal path.
-                writeVariables.Unlock();
+                finally
+                {
+                    // Unlock runs whether or not a variable was returned or the conversion threw,
+                    // so the write lock never outlives this method.
+                    writeVariables.Unlock();
+                }
             }
         }
 

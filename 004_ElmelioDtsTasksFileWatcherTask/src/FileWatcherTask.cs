@@ -78,6 +78,11 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
         /// </summary>
         private int _suspendRequired;
         private int _debugMode;
+        /// <summary>
+        /// Zero while the running execution has not yet raised OnFileWatcherEvent; set by the
+        /// first usable watcher event, and when Execute returns.
+        /// </summary>
+        private int _watcherEventRaised = 1;
 
         //state
         private bool _fileReady;
@@ -410,12 +415,13 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
         public override DTSExecResult Execute(Connections connections, VariableDispenser variableDispenser, IDTSComponentEvents componentEvents, IDTSLogging log, object txn)
         {
 
-            // This is local wall-clock time. For example, with a start of 10:00 and a timeout of
-            // 5, the task gives up on the first poll after 10:05.
-            DateTime start = System.DateTime.Now;
+            // This clock does not follow wall-clock changes. For example, with a timeout of 5, the
+            // task gives up on the first poll after 5 minutes have elapsed.
+            System.Diagnostics.Stopwatch start = System.Diagnostics.Stopwatch.StartNew();
 
             _fileReady = false;
             _fullPath = "";
+            _watcherEventRaised = 0;
             _taskComponentEvents = componentEvents;
             try
             {
@@ -485,6 +491,7 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
                             //file is not available yet - wait
                         }
                     }
+                    if (_fileReady) break;
 
          
 
@@ -501,8 +508,9 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
                     {
                         // The timeout is checked after the open attempt. A file that becomes
                         // available on the final pass still counts as found.
-                        if (System.DateTime.Now > start.AddMinutes(_timeout))
+                        if (start.Elapsed > TimeSpan.FromMinutes(_timeout))
                         {
+                            _fullPath = "";
                             if (_timeoutAsWarning)
                             {
                                 componentEvents.FireWarning(1, _taskClassName, string.Format("The {0} Task timeout of {1} minutes has been exceeded for this instance without a file being detected.", _taskClassName, _timeout), "", 0);
@@ -525,10 +533,13 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
             catch (Exception ex)
             {
                 componentEvents.FireError(1, _taskClassName, "Fatal error during Task Execute. " + ex.Message, null, 0);
+                _fullPath = "";
                 return DTSExecResult.Failure;
             }
             finally
             {
+                // After Execute returns the watcher callback raises nothing.
+                System.Threading.Interlocked.Exchange(ref _watcherEventRaised, 1);
                 // Setting the event releases any SuspendExecution call waiting on it, whatever the
                 // outcome of Execute.
                 ChangeEvent(suspended, true);
@@ -745,9 +756,11 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
                 return;   
             }
             
-            // Raising is turned off after the first usable event, so OnFileWatcherEvent fires only
+            // Raising is turned off after the first usable event, and events already queued or
+            // arriving after Execute has returned are dropped, so OnFileWatcherEvent fires only
             // once for each execution.
             fileSystemWatcher.EnableRaisingEvents = false;
+            if (System.Threading.Interlocked.Exchange(ref _watcherEventRaised, 1) != 0) return;
 
 
             // The argument order must match the type codes registered for OnFileWatcherEvent: the

@@ -79,6 +79,14 @@ namespace Elmelio.Dts.Tests
             Assert.Equal(0, flow.Input.InputColumnCollection.Count);
         }
 
+        [Theory]
+        [InlineData(DataType.DT_I1, typeof(sbyte))]
+        [InlineData(DataType.DT_R4, typeof(float))]
+        public void ComponentHelper_ConvertsBufferDataTypeToTheManagedTypeOfTheSameRange(DataType dataType, System.Type managedType)
+        {
+            Assert.Equal(managedType, Elmelio.Dts.Pipeline.ComponentHelper.ConvertBufferDataTypeToManagedType(dataType));
+        }
+
         #endregion
 
         #region Helpers

@@ -66,7 +66,7 @@ namespace Elmelio.Dts.Tests
         }
 
         [Fact]
-        public void FileWrittenWhileExecuting_IsFound_WrittenToOutputVariable_AndReportedByBothEvents()
+        public void FileWrittenWhileExecuting_IsFound_WrittenToOutputVariable_AndReportedOnceByEachEvent()
         {
             Set("Filter", "*.txt");
             Set("OutputVariableName", FileWatcherCommand.OutputVariable);
@@ -78,7 +78,7 @@ namespace Elmelio.Dts.Tests
             Assert.Equal(DTSExecResult.Success, result);
             Assert.Equal(file, Task.ExecutionValue);
             Assert.Equal(file, _host.Variables[FileWatcherCommand.OutputVariable].Value);
-            Assert.Contains(_events.CustomEvents, e => e.StartsWith("OnFileWatcherEvent: ") && e.EndsWith(", " + file));
+            Assert.EndsWith(", " + file, Assert.Single(_events.CustomEvents, e => e.StartsWith("OnFileWatcherEvent: ")));
             Assert.Contains("OnFileFoundEvent: " + file, _events.CustomEvents);
             Assert.Empty(_events.Errors);
         }

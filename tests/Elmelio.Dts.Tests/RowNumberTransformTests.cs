@@ -100,16 +100,19 @@ namespace Elmelio.Dts.Tests
             Assert.Equal(DTSValidationStatus.VS_ISVALID, flow.Transform.Validate());
         }
 
-        [Fact]
-        public void PostExecute_WithNoRows_WritesSeedToVariable()
+        [Theory]
+        [InlineData(10, 1, 0, 10)]
+        [InlineData(100, -3, 4, 91)]
+        public void PostExecute_WritesLastRowNumberOrSeedWithNoRowsToVariable(int seed, int increment, int rows, int expected)
         {
             Flow flow = new Flow();
-            flow.Component.CustomPropertyCollection["Seed"].Value = 10;
+            flow.Component.CustomPropertyCollection["Seed"].Value = seed;
+            flow.Component.CustomPropertyCollection["Increment"].Value = increment;
             flow.Component.CustomPropertyCollection["OutputVariable"].Value = "User::LastRow";
 
-            flow.Run();
+            flow.Run(Enumerable.Repeat("Ann", rows).ToArray());
 
-            Assert.Equal(10, flow.Variables["User::LastRow"].Value);
+            Assert.Equal(expected, flow.Variables["User::LastRow"].Value);
         }
 
         #endregion

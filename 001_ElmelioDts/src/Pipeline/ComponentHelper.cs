@@ -43,14 +43,14 @@ namespace Elmelio.Dts.Pipeline
         [CLSCompliant(false)]
         public static IDTSOutput100 PreventInsertOutput(IDTSComponentMetaData100 componentMetaData)
         {
-            PostError(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorInsertOutput);
+            PostErrorFormat(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorInsertOutput, componentMetaData.Name);
             throw new PipelineComponentHResultException(-1071611889);
         }
 
         [CLSCompliant(false)]
         public static void PreventDeleteOutput(IDTSComponentMetaData100 componentMetaData)
         {
-            PostError(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorDeleteOutput);
+            PostErrorFormat(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorDeleteOutput, componentMetaData.Name);
             throw new PipelineComponentHResultException(-1071611887);
         }
 
@@ -58,7 +58,7 @@ namespace Elmelio.Dts.Pipeline
         [CLSCompliant(false)]
         public static IDTSInput100 PreventInsertInput(IDTSComponentMetaData100 componentMetaData)
         {
-            PostError(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorInsertInput );
+            PostErrorFormat(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorInsertInput, componentMetaData.Name);
             throw new PipelineComponentHResultException(-1071611890);
         }
 
@@ -66,7 +66,7 @@ namespace Elmelio.Dts.Pipeline
         [CLSCompliant(false)]
         public static void PreventDeleteInput(IDTSComponentMetaData100 componentMetaData)
         {
-            PostError(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorDeleteInput);
+            PostErrorFormat(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorDeleteInput, componentMetaData.Name);
             throw new PipelineComponentHResultException(-1071611888);
         }
 
@@ -841,7 +841,7 @@ namespace Elmelio.Dts.Pipeline
                     }
 
                 case DataType.DT_I1:
-                    return typeof (byte);
+                    return typeof (sbyte);
                 case DataType.DT_I2:
                     return typeof (short);
                 case DataType.DT_I4:
@@ -849,7 +849,7 @@ namespace Elmelio.Dts.Pipeline
                 case DataType.DT_I8:
                     return typeof (long);
                 case DataType.DT_R4:
-                    return typeof (short);
+                    return typeof (float);
                 case DataType.DT_UI1:
                     return typeof (byte);
                 case DataType.DT_UI2:
