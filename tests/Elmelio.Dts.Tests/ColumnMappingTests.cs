@@ -60,6 +60,22 @@ namespace Elmelio.Dts.Tests
             }
         }
 
+        [Fact]
+        public void SecondColumnList_GetsItsOwnTypeAndSelectionHandler()
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.Container.AddColumnsControl("More Input Columns", editor.Input, UIColumnType.InputVirtualInputColumns);
+                DtsColumnsForm second = editor.Container.ColumnsControlContainer.ColumnsControlCollection[1];
+
+                second.SetRowSelectedByIndex(1, true);
+                editor.List.SetRowSelectedByIndex(0, true);
+
+                Assert.Equal(new[] { "City", "Name" }, editor.Input.InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name));
+                Assert.Equal(new[] { "City", "Name" }, editor.GridRows());
+            }
+        }
+
         /// <summary>
         /// The editor of a Checksum transform fed by a source with the string columns Name and City.
         /// </summary>

@@ -112,7 +112,7 @@ namespace Elmelio.Dts.Tests
         }
 
         [Fact]
-        public void Wizard_PastedResponse_FailsWithLicenceCheckReason_AndBackReturnsToResponseThenType()
+        public void Wizard_PastedResponse_NextFollowsTheBox_FailsWithLicenceCheckReason_AndBackReturnsToResponseThenType()
         {
             using (WizardDriver driver = new WizardDriver())
             {
@@ -120,6 +120,10 @@ namespace Elmelio.Dts.Tests
                 driver.Field<RadioButton>("radioButtonHaveLicense").Checked = true;
                 driver.Wizard.Next();
                 Assert.Same(driver.Page("wizardPageOfflineResponse"), driver.Wizard.SelectedPage);
+                Assert.False(driver.Wizard.NextEnabled);
+                driver.Text("textBoxActivationResponse", "Q");
+                driver.Text("textBoxActivationResponse", "");
+                Assert.False(driver.Wizard.NextEnabled);
 
                 driver.Text("textBoxActivationResponse", Convert.ToBase64String(Encoding.UTF8.GetBytes("<License><Product>Elmelio.Dts.Example</Product><Organisation>Example Organisation</Organisation></License>")));
                 driver.Wizard.Next();
@@ -129,6 +133,7 @@ namespace Elmelio.Dts.Tests
                 Assert.Equal(LibraryString("ErrorLicenseInvalidSignature"), driver.Text("textBoxCompleteMessage"));
                 driver.Back();
                 Assert.Same(driver.Page("wizardPageOfflineResponse"), driver.Wizard.SelectedPage);
+                Assert.True(driver.Wizard.NextEnabled);
                 driver.Back();
                 Assert.Same(driver.Page("wizardPageActivationType"), driver.Wizard.SelectedPage);
             }

@@ -63,7 +63,7 @@ namespace Elmelio.Dts.Tests
         }
 
         [Fact]
-        public void ChoosingAStandardExpression_FillsTheText()
+        public void ChoosingTheFirstStandardExpression_FillsTheText()
         {
             WriteStandardExpressions();
             string returned;
@@ -72,18 +72,18 @@ namespace Elmelio.Dts.Tests
                 returned = null;
                 WhenOpen(e =>
                 {
-                    ((ComboBox)Control(e, "cmbStdExpressions")).SelectedItem = "Letters";
+                    ((ComboBox)Control(e, "cmbStdExpressions")).SelectedItem = "Digits";
                     ((Button)Control(e, "cmdOK")).PerformClick();
                 }, () => returned = editor.Edit("abc", "Pattern"));
             }
 
-            Assert.Equal("^[a-z]+$", returned);
+            Assert.Equal("^[0-9]+$", returned);
         }
 
         [Theory]
         [InlineData("^[a-z]+$", "Letters")]
         [InlineData("^[0-9a-z]+$", "(Custom)")]
-        public void TypedText_SelectsTheStandardExpressionItMatches_ElseTheFirstEntry(string text, string selected)
+        public void TypedText_SelectsTheStandardExpressionItMatches_ElseCustom(string text, string selected)
         {
             WriteStandardExpressions();
             using (RegularExpressionEditor editor = new RegularExpressionEditor())
@@ -111,12 +111,12 @@ namespace Elmelio.Dts.Tests
         }
 
         /// <summary>
-        /// The SSIS root's standard-expression file, its entries out of order.
+        /// The SSIS root's standard-expression file, its entries out of order and without "(Custom)".
         /// </summary>
         private void WriteStandardExpressions()
         {
             File.WriteAllText(Path.Combine(_root, "PipelineComponents", "RegExTransform.xml"),
-                "<Expressions><Expression Name=\"Letters\">^[a-z]+$</Expression><Expression Name=\"(Custom)\"></Expression><Expression Name=\"Digits\">^[0-9]+$</Expression></Expressions>");
+                "<Expressions><Expression Name=\"Letters\">^[a-z]+$</Expression><Expression Name=\"Digits\">^[0-9]+$</Expression></Expressions>");
         }
 
         private static Control Control(Form editor, string name)

@@ -144,9 +144,9 @@ namespace Elmelio.Dts.Component
             }
             else if (_page == wizardPageOfflineResponse)
             {
-                // Next stays off until the response box gets text; see
+                // Next is on only while the response box holds text; see
                 // textBoxActivationResponse_TextChanged.
-                wizardCtrl.NextEnabled = false;
+                wizardCtrl.NextEnabled = textBoxActivationResponse.Text.Length > 0;
             }
             else if (_page == wizardPageOnlineProgress)
             {
@@ -258,6 +258,7 @@ namespace Elmelio.Dts.Component
 
             if(wizardCtrl.SelectedPage == wizardPageDetails)
             {
+                errorProvider.Clear();
                 if (textBoxOrganisation.Text.Length > 0)
                 {
                     if (radioButtonTrial.Checked)
@@ -290,16 +291,14 @@ namespace Elmelio.Dts.Component
                 {
                     errorProvider.SetError(textBoxOrganisation, Properties.Resources.WarningCompanyNameRequired);
                 }
-                errorProvider.Clear();
                 wizardCtrl.NextEnabled = _ok;
             }
         }
 
         private void textBoxActivationResponse_TextChanged(object sender, EventArgs e)
         {
-            // This only enables Next; clearing the box does not disable it again.
-            if (textBoxActivationResponse.Text.Length > 0)
-                wizardCtrl.NextEnabled = true;
+            // Next follows the box: on while it holds text, off when it is cleared.
+            wizardCtrl.NextEnabled = textBoxActivationResponse.Text.Length > 0;
         }
 
         private void btnProxy_Click(object sender, EventArgs e)
@@ -534,6 +533,7 @@ namespace Elmelio.Dts.Component
                 string _message;
                 if (LicenseValidate(_type, _instance, out _message))
                 {
+                    _completeSuccess = true;
                     textBoxCompleteMessage.Text = _message;
                     wizardPageComplete.Title = "Activation Completed";
                     textBoxCompleteMessage.Text = "Activation has completed successfully." + Environment.NewLine + Environment.NewLine + _message;
@@ -559,6 +559,7 @@ namespace Elmelio.Dts.Component
 
         private void CompletedWithErrors(string errorText)
         {
+            _completeSuccess = false;
             textBoxCompleteMessage.Text = errorText;
             wizardPageComplete.Title = "Activation Failed";
             imageControlCompleteMessage.BackgroundImage = global::Elmelio.Dts.Properties.Resources.ErrorSymbol;

@@ -400,9 +400,9 @@ namespace Elmelio.Dts.Design
 		{
 			System.Text.StringBuilder message = new System.Text.StringBuilder();
 			// GetErrors results are used only when they implement IList of IComponentErrorInfo;
-			// otherwise null is returned, even if an exception was passed.
+			// otherwise the exception's message is returned, or null when none was passed.
 			System.Collections.Generic.IList<IComponentErrorInfo> errors = errorCollectionService.GetErrors() as System.Collections.Generic.IList<IComponentErrorInfo>;
-			if (errors == null) return null;
+			if (errors == null) return ex?.Message;
 			for (int i = 0; i < errors.Count; i++)
 			{
 				IComponentErrorInfo componentErrorInfo = errors[i];

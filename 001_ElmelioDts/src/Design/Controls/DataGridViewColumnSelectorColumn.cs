@@ -287,8 +287,9 @@ namespace Elmelio.Dts.Design.Controls
 			_valueChanged = true;
 			base.OnSelectedIndexChanged(e);
 			// The lineage id of the chosen column is stored in the cell's Tag; this relies on
-			// _currentColumnNames matching the combo box items by position, and throws on a
-			// SelectedIndex of -1.
+			// _currentColumnNames matching the combo box items by position. A SelectedIndex of -1
+			// changes no cell.
+			if (this.SelectedIndex < 0) return;
 			_dataGridView.Rows[_rowIndex].Cells[_columnIndex].Tag = _currentColumnNames[this.SelectedIndex].ID;
 			// Marks the cell dirty so the grid commits the new name.
 			_dataGridView.NotifyCurrentCellDirty(true);

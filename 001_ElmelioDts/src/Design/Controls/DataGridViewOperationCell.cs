@@ -256,8 +256,9 @@ namespace Elmelio.Dts.Design.Controls
 			// The current cell is taken to be an operation cell, and the combo box items are in
 			// the same order as the operations, so the selected index picks the matching
 			// operation.
+			// A SelectedIndex of -1 has no matching operation and changes no cell.
+			if (this.SelectedIndex < 0) return;
 			DataGridViewOperationCell cell = (DataGridViewOperationCell)_dataGridView.CurrentCell;
-			// A SelectedIndex of -1 would throw here, since there is no matching operation.
 			cell.OperationValue=_operations[this.SelectedIndex].Value;
 			base.OnSelectedIndexChanged (e);
 			// Marking the cell dirty makes the grid commit the new text.

@@ -421,13 +421,6 @@ namespace Elmelio.Dts.Design.Controls
             OnChangedSettingsRow(column, rowIndex, value);
         }
 
-        void dgSettings_UserDeletedRow(object sender, DataGridViewRowEventArgs e)
-        {
-            DataGridViewRow row = e.Row;
-            // Only rows that carry a Tag are reported to listeners.
-            if (row.Tag != null) OnDeleteSettingsRow(row.Index);
-        }
-
         void dgSettings_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
             // A combo cell with no value is reset to its first item and the error is cancelled.
@@ -473,9 +466,9 @@ namespace Elmelio.Dts.Design.Controls
             // MultiSelect is off, so at most one row is selected.
             foreach (DataGridViewRow row in selectedRows)
             {
-                // The uncommitted new row is not reported to listeners, but removing it is still
-                // attempted.
-                if(!row.IsNewRow) OnDeleteSettingsRow(row.Index);
+                // The uncommitted new row is skipped: it is neither reported nor removed.
+                if (row.IsNewRow) continue;
+                OnDeleteSettingsRow(row.Index);
                 
                 try 
                 {
@@ -561,7 +554,9 @@ namespace Elmelio.Dts.Design.Controls
             this.dgSettings.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dgSettings.Size = new Size(588, 365);
             this.dgSettings.TabIndex = 0;
-            this.dgSettings.UserDeletedRow += new DataGridViewRowEventHandler(this.dgSettings_UserDeletedRow);
+            // The Delete key removes no row, so no row goes without its column; rows are deleted
+            // through the context menu, which tells the listeners.
+            this.dgSettings.AllowUserToDeleteRows = false;
             this.dgSettings.CurrentCellDirtyStateChanged += new EventHandler(this.dgSettings_CurrentCellDirtyStateChanged);
             this.dgSettings.DataError += new DataGridViewDataErrorEventHandler(this.dgSettings_DataError);
             // 

@@ -342,13 +342,9 @@ namespace Elmelio.Dts.Design.Controls
 		{
 			_input = input;
 			int newColumnsControlIndex = dtsColumnsControlContainer.AddColumnsControl(title);
-			// Type and selection handler are always attached to the first columns control, while
-			// Input/Output go to the newly added index. The two match only while one control
-			// exists, which SetupControl ensures by removing the control first. Each call adds
-			// another handler to control 0, so repeated calls without removal would raise the
-			// selection logic more than once.
-			dtsColumnsControlContainer.ColumnsControlCollection[0].ColumnType = columnType;
-			dtsColumnsControlContainer.ColumnsControlCollection[0].ColumnSelection += new ColumnSelectionEventHandler(dtsColumnsForm_ColumnSelection);
+			// Type, selection handler and input all go to the newly added columns control.
+			dtsColumnsControlContainer.ColumnsControlCollection[newColumnsControlIndex].ColumnType = columnType;
+			dtsColumnsControlContainer.ColumnsControlCollection[newColumnsControlIndex].ColumnSelection += new ColumnSelectionEventHandler(dtsColumnsForm_ColumnSelection);
 			dtsColumnsControlContainer.ColumnsControlCollection[newColumnsControlIndex].Input = input;
 		}
 
@@ -357,8 +353,8 @@ namespace Elmelio.Dts.Design.Controls
 		{
 			_output = output;
 			int newColumnsControlIndex = dtsColumnsControlContainer.AddColumnsControl(title);
-			dtsColumnsControlContainer.ColumnsControlCollection[0].ColumnType = columnType;
-			dtsColumnsControlContainer.ColumnsControlCollection[0].ColumnSelection += new ColumnSelectionEventHandler(dtsColumnsForm_ColumnSelection);
+			dtsColumnsControlContainer.ColumnsControlCollection[newColumnsControlIndex].ColumnType = columnType;
+			dtsColumnsControlContainer.ColumnsControlCollection[newColumnsControlIndex].ColumnSelection += new ColumnSelectionEventHandler(dtsColumnsForm_ColumnSelection);
 			dtsColumnsControlContainer.ColumnsControlCollection[newColumnsControlIndex].Output = output;
 		}
 		#endregion
@@ -663,8 +659,7 @@ namespace Elmelio.Dts.Design.Controls
 				{
 					int outputNameColumnIndex = settings.Columns["OutputColumnName"].Index;
 					// Grid rows whose output-name Tag is 0 have no output column yet. Each such
-					// row gets one built from the input column chosen in the edited row, not from
-					// that row's own selector.
+					// row gets one built from the input column chosen in its own selector.
 					foreach (DataGridViewRow rowSettings in settings.Rows) 
 					{
 						int itemNewId = Convert.ToInt32(rowSettings.Cells[outputNameColumnIndex].Tag);
@@ -672,7 +667,7 @@ namespace Elmelio.Dts.Design.Controls
 						// DeleteSettingsRowInputColumnSelectionWithOutputProperties uses.
 						if ((! rowSettings.IsNewRow) && (itemNewId == 0)) 
 						{
-							int settingsInputColumnID = Convert.ToInt32(row.Cells[settingsInputColumnNameIndex].Tag);
+							int settingsInputColumnID = Convert.ToInt32(rowSettings.Cells[settingsInputColumnNameIndex].Tag);
 							try 
 							{
 								_errorCollectionService.ClearErrors();

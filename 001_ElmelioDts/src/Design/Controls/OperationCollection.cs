@@ -24,13 +24,11 @@ namespace Elmelio.Dts.Design.Controls
         public OperationCollection(Type enumerationType)
 		{
 			_enumerationType = enumerationType;
-			// Descriptions are paired with values by position, so GetEnumDescriptions must return
-			// them in the same order as Enum.GetValues and with at least as many entries.
-			string[] names = CommonUI.GetEnumDescriptions(enumerationType);
+			// Each value takes its own description.
 			Array values = Enum.GetValues(enumerationType);
 			for(int i=0;i<values.Length;i++)
 			{
-				List.Add(new OperationClass(values.GetValue(i),names[i]));
+				List.Add(new OperationClass(values.GetValue(i),CommonUI.GetEnumDescription((Enum)values.GetValue(i))));
 			}
 		}
 

@@ -67,6 +67,7 @@ namespace Elmelio.Dts.Design.Controls
 	public sealed class RegularExpressionEditor : Form, IKUIColumnEditorDialog
 	{
 		private Hashtable _expressions;
+		private const string CustomExpression = "(Custom)";
 
 		/// <summary>
 		/// Each element under the root gives one entry, its Name attribute mapped to its inner
@@ -98,11 +99,11 @@ namespace Elmelio.Dts.Design.Controls
 					}
 				}
 			}
-			// A missing file or one with no elements still yields one entry, so the combo box is
+			// "(Custom)" is always an entry, whether or not the file names it, so the combo box is
 			// never empty and selecting index 0 cannot fail.
-			if(expressions.Count==0)
+			if(!expressions.ContainsKey(CustomExpression))
 			{
-				expressions.Add("(Custom)", null);
+				expressions.Add(CustomExpression, null);
 			}
 			return expressions;
 		}
@@ -126,9 +127,11 @@ namespace Elmelio.Dts.Design.Controls
 			_expressions = GetStandardExpressions();
 			ArrayList expressionKeys = new ArrayList();
 			expressionKeys.AddRange(_expressions.Keys);
-			// The handlers treat index 0 as the no-standard-expression slot, so whichever key
-			// sorts first is never copied into the text box.
+			// The handlers treat index 0 as the no-standard-expression slot, so "(Custom)" is put
+			// there and every other key can be picked.
+			expressionKeys.Remove(CustomExpression);
 			expressionKeys.Sort();
+			expressionKeys.Insert(0, CustomExpression);
 
 			this.cmbStdExpressions.Items.AddRange(expressionKeys.ToArray());
 			// This raises SelectedIndexChanged, which ignores index 0, so the text box stays empty
@@ -179,7 +182,7 @@ namespace Elmelio.Dts.Design.Controls
                     return;
                 }
             }
-            // Text that matches no standard expression falls back to the first entry.
+            // Text that matches no standard expression falls back to "(Custom)".
             this.cmbStdExpressions.SelectedIndex = 0;
         }
 

@@ -139,14 +139,13 @@ namespace Elmelio.Dts.Design.Controls
                     variableName = customPropertyValue.ToString();
             }
 
-            // The stored value is matched as a qualified name, so it pre-selects only when it was
-            // saved in qualified form.
+            // The stored value is matched in the form the box displays and writes.
             Populate(variableName);
         }
 
         /// <summary>
-        /// Matching is always against QualifiedName, whatever the QualifiedNames setting. There is
-        /// no break, so if two variables share the name, the last one wins. If nothing matches, the
+        /// Matching is against the displayed name, qualified or not as QualifiedNames says. There
+        /// is no break, so if two variables share the name, the last one wins. If nothing matches, the
         /// list is still rebuilt with nothing selected.
         /// </summary>
         private void Populate(string variableName)
@@ -154,7 +153,7 @@ namespace Elmelio.Dts.Design.Controls
             Variable selectedVariable = null;
             for (int index = 0; index < _variables.Count; index++)
             {
-                if (_variables[index].QualifiedName == variableName)
+                if (GetVariableName(_variables[index]) == variableName)
                     selectedVariable = _variables[index];
             }
             Populate(selectedVariable);
@@ -260,6 +259,8 @@ namespace Elmelio.Dts.Design.Controls
             // PersistComponentChanges the owner calls SetComponentProperty when it commits.
             if (_persistComponentChanges)
                 SetComponentProperty();
+
+            base.OnSelectedIndexChanged(e);
         }
 
         protected override void OnDropDown(EventArgs e)

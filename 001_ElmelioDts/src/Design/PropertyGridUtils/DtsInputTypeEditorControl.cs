@@ -32,7 +32,7 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
         private string _defaultNamespace = null;
         private Type _defaultType = null;
         /// <summary>
-        /// Name suggested to the user when prompting for a new variable.
+        /// Name suggested to the user when prompting for a new variable and no DefaultName is set.
         /// </summary>
         private string _defaultVariableName = "Variable";
 
@@ -217,7 +217,7 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
         private void CreateNewVariable()
         {
             // null means no variable was created, and the selection is cleared.
-            Variable newVar = DtsVariableService.PromptAndCreateVariable(this, _taskHost, _defaultVariableName, _defaultNamespace, _defaultType);
+            Variable newVar = DtsVariableService.PromptAndCreateVariable(this, _taskHost, _defaultName ?? _defaultVariableName, _defaultNamespace, _defaultType);
 
             if (newVar == null)
             {

@@ -25,11 +25,10 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
 
 		internal static bool GetStandardValuesExclusive(ITypeDescriptorContext context)
 		{
-			// With no provider the list counts as exclusive, so the grid accepts only listed
-			// values.
+			// With no provider there is no list, so the value is typed freely.
 			IGetStandardValues getStdValues = GetIGetStandardValues(context);
 			if (getStdValues == null) 
-				return true;
+				return false;
 
 			return getStdValues.GetStandardValuesExclusive(context);
 		}
