@@ -145,8 +145,8 @@ namespace Elmelio.Dts.Design.Controls
 
         /// <summary>
         /// Matching is against the displayed name, qualified or not as QualifiedNames says. There
-        /// is no break, so if two variables share the name, the last one wins. If nothing matches, the
-        /// list is still rebuilt with nothing selected.
+        /// is no break, so if two variables share the name, the last one wins. If nothing matches,
+        /// the list is still rebuilt with nothing selected.
         /// </summary>
         private void Populate(string variableName)
         {
