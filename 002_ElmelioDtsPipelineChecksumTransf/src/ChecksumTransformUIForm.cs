@@ -28,10 +28,10 @@ namespace Elmelio.Dts.Pipeline.ChecksumTransform
             dtsTransformControlsContainer.ErrorMessage = formFooterBar.ErrorMessage;
             dtsTransformControlsContainer.DesignTimeComponent = componentMetaData.Instantiate();
             dtsTransformControlsContainer.UsageType = DTSUsageType.UT_READONLY;
-            // Columns are chosen in the list above; the grid only shows them, so its cells are not
-            // edited in place (Mono's text-box cell would also swap its own control in for the
-            // column selector's).
-            dtsTransformControlsContainer.ColumnSettings.Settings.EditMode = DataGridViewEditMode.EditProgrammatically;
+            // A cell is edited when clicked once it is current, or on a key: on entering it (the
+            // grid's EditOnEnter) Mono would already edit the first row while rows are added, before
+            // that row is selected, and so empty its column's name.
+            dtsTransformControlsContainer.ColumnSettings.Settings.EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
             dtsTransformControlsContainer.SetupControl(UIComponentType.InputColumnSelection, componentMetaData.InputCollection[0]);
         }
 

@@ -76,6 +76,24 @@ namespace Elmelio.Dts.Tests
             }
         }
 
+        [Fact]
+        public void PickingAColumnInTheGridsSelectorCell_MakesItAnInputColumn()
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.List.SetRowSelectedByIndex(1, true);
+                DataGridView grid = editor.Container.ColumnSettings.Settings;
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+
+                Assert.True(grid.BeginEdit(true));
+                DataGridViewColumnSelectorEditingControl selector = Assert.IsType<DataGridViewColumnSelectorEditingControl>(grid.EditingControl);
+                selector.SelectedItem = "Name";
+
+                Assert.Equal(new[] { "City", "Name" }, editor.Input.InputColumnCollection.Cast<IDTSInputColumn100>().Select(c => c.Name));
+                Assert.True(editor.List.RowSelected(0));
+            }
+        }
+
         /// <summary>
         /// The editor of a Checksum transform fed by a source with the string columns Name and City.
         /// </summary>

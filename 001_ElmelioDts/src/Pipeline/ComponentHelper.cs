@@ -90,7 +90,7 @@ namespace Elmelio.Dts.Pipeline
         [CLSCompliant(false)]
         public static void PreventDeleteOutputColumn(IDTSComponentMetaData100 componentMetaData)
         {
-            PostError(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorDeleteOutputColumn);
+            PostErrorFormat(componentMetaData, Elmelio.Dts.Properties.Resources.ErrorDeleteOutputColumn, componentMetaData.Name);
             throw new PipelineComponentHResultException(-1071611880);
         }
 

@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.SqlServer.Dts.Pipeline.Wrapper;
 using Microsoft.SqlServer.Dts.Runtime.Wrapper;
@@ -26,7 +27,10 @@ namespace Elmelio.Dts.Design.Controls
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
             Debug.WriteLine("InitializeEditingControl");
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // Mono's text-box cell would put its own text box in as the grid's editing control; there
+            // the grid has already placed this cell's control, so the base call runs elsewhere only.
+            if (Type.GetType("Mono.Runtime") == null)
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
             DataGridViewColumnSelectorEditingControl ctl = DataGridView.EditingControl as DataGridViewColumnSelectorEditingControl;
             if (ctl == null)
                 throw new ArgumentNullException("EditingControl");
@@ -291,8 +295,11 @@ namespace Elmelio.Dts.Design.Controls
 			// changes no cell.
 			if (this.SelectedIndex < 0) return;
 			_dataGridView.Rows[_rowIndex].Cells[_columnIndex].Tag = _currentColumnNames[this.SelectedIndex].ID;
-			// Marks the cell dirty so the grid commits the new name.
+			// Marks the cell dirty so the grid commits the new name. A grid that does not take the
+			// notice (Mono's only repaints the cell) gets its CurrentCellDirtyStateChanged raised here.
 			_dataGridView.NotifyCurrentCellDirty(true);
+			if (!_dataGridView.IsCurrentCellDirty)
+				typeof(DataGridView).GetMethod("OnCurrentCellDirtyStateChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_dataGridView, new object[] { EventArgs.Empty });
 		} 
 		#endregion protected
 

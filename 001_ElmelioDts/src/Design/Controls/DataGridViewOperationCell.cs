@@ -31,7 +31,10 @@ namespace Elmelio.Dts.Design.Controls
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, 
 			DataGridViewCellStyle dataGridViewCellStyle) 
 		{
-				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+				// Mono's text-box cell would put its own text box in as the grid's editing control;
+				// there the grid has already placed this cell's control.
+				if (Type.GetType("Mono.Runtime") == null)
+					base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 				DataGridViewOperationEditingControl ctl = DataGridView.EditingControl as DataGridViewOperationEditingControl;
 				DataGridViewOperationColumn col = DataGridView.Columns[ColumnIndex] as DataGridViewOperationColumn;
 				// Casts assume the cell sits in a DataGridViewOperationColumn and the grid built
