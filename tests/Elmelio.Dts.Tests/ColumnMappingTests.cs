@@ -94,6 +94,32 @@ namespace Elmelio.Dts.Tests
             }
         }
 
+        [Fact]
+        public void PickingAnOperationInTheGridsOperationCell_RaisesChangedSettingsRow()
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.List.SetRowSelectedByIndex(1, true);
+                OperationCollection operations = new OperationCollection();
+                operations.Add(new OperationClass(1, "Equal"));
+                operations.Add(new OperationClass(2, "Not equal"));
+                DataGridViewOperationColumn operationColumn = new DataGridViewOperationColumn { Name = "Operation", Tag = "CustomProperty", Operations = operations };
+                editor.Container.ColumnSettings.AddColumn(operationColumn);
+                ChangedSettingsRowEventArgs changed = null;
+                editor.Container.ColumnSettings.ChangedSettingsRow += (sender, e) => changed = e;
+                DataGridView grid = editor.Container.ColumnSettings.Settings;
+                grid.CurrentCell = grid.Rows[0].Cells[operationColumn.Index];
+
+                Assert.True(grid.BeginEdit(true));
+                Assert.IsType<DataGridViewOperationEditingControl>(grid.EditingControl).SelectedIndex = 1;
+
+                Assert.NotNull(changed);
+                Assert.Same(operationColumn, changed.Column);
+                Assert.Equal(0, changed.RowIndex);
+                Assert.Equal(2, ((DataGridViewOperationCell)grid.CurrentCell).OperationValue);
+            }
+        }
+
         /// <summary>
         /// The editor of a Checksum transform fed by a source with the string columns Name and City.
         /// </summary>

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Elmelio.Dts.Design.Controls
@@ -264,8 +265,11 @@ namespace Elmelio.Dts.Design.Controls
 			DataGridViewOperationCell cell = (DataGridViewOperationCell)_dataGridView.CurrentCell;
 			cell.OperationValue=_operations[this.SelectedIndex].Value;
 			base.OnSelectedIndexChanged (e);
-			// Marking the cell dirty makes the grid commit the new text.
+			// Marking the cell dirty makes the grid commit the new text. A grid that does not take
+			// the notice (Mono's only repaints the cell) gets its CurrentCellDirtyStateChanged raised here.
 			_dataGridView.NotifyCurrentCellDirty(true);
+			if (!_dataGridView.IsCurrentCellDirty)
+				typeof(DataGridView).GetMethod("OnCurrentCellDirtyStateChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_dataGridView, new object[] { EventArgs.Empty });
 		} 
 		#endregion protected
 
