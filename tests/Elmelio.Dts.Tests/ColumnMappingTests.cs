@@ -120,12 +120,32 @@ namespace Elmelio.Dts.Tests
             }
         }
 
+        [Fact]
+        public void EditingAnOutputColumnNameCell_RenamesTheOutputColumn()
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.Container.IncludeDataLengthColumn = true;
+                editor.Container.SetupControl(UIComponentType.InputColumnSelectionWithOutputProperties, editor.Input, editor.Output, null);
+                editor.Container.ColumnsControlContainer.ColumnsControlCollection[0].SetRowSelectedByIndex(1, true);
+                DataGridView grid = editor.Container.ColumnSettings.Settings;
+                grid.CurrentCell = grid.Rows[0].Cells["OutputColumnName"];
+
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "Town";
+                Assert.True(grid.EndEdit());
+
+                Assert.Equal("Town", editor.Output.OutputColumnCollection.Cast<IDTSOutputColumn100>().Last().Name);
+            }
+        }
+
         /// <summary>
         /// The editor of a Checksum transform fed by a source with the string columns Name and City.
         /// </summary>
         private sealed class Editor : System.IDisposable
         {
             public readonly IDTSInput100 Input;
+            public readonly IDTSOutput100 Output;
             public readonly DtsTransformControlsContainer Container;
             public readonly DtsColumnsForm List;
             private readonly ChecksumTransformUIForm _form = new ChecksumTransformUIForm();
@@ -144,6 +164,7 @@ namespace Elmelio.Dts.Tests
                 IDTSComponentMetaData100 component = dataFlow.AddComponent(checksum);
                 checksum.ProvideComponentProperties();
                 Input = component.InputCollection[0];
+                Output = component.OutputCollection[0];
                 dataFlow.Connect(source, Input);
 
                 ServiceContainer services = new ServiceContainer();

@@ -14,6 +14,7 @@ namespace Elmelio.Dts.Design.Controls
     public class DtsColumnSettingsControl : UserControl
     {
         bool _deletingRows;
+        bool _dirtyStateNoticed;
         UIComponentType _uicomponentType;
 
         private Panel pnlContainer;
@@ -405,6 +406,7 @@ namespace Elmelio.Dts.Design.Controls
         #region Data Grid Events
         void dgSettings_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
+            _dirtyStateNoticed = true;
             // Edit notifications are suppressed while the context menu is removing rows.
             if (_deletingRows) return;
 
@@ -419,6 +421,16 @@ namespace Elmelio.Dts.Design.Controls
             DataGridViewColumn column = cell.OwningColumn;
            
             OnChangedSettingsRow(column, rowIndex, value);
+        }
+
+        void dgSettings_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            // Mono's grid raises no CurrentCellDirtyStateChanged for a value typed in its own text box,
+            // so the value is told here as the edit commits it. A grid that raised it during the edit
+            // (.NET's) has told of the value itself, and the flag is cleared when the edit ends.
+            DataGridViewTextBoxEditingControl textBox = dgSettings.EditingControl as DataGridViewTextBoxEditingControl;
+            if (!_dirtyStateNoticed && textBox != null && textBox.EditingControlValueChanged)
+                OnChangedSettingsRow(dgSettings.Columns[e.ColumnIndex], e.RowIndex, dgSettings[e.ColumnIndex, e.RowIndex].Value);
         }
 
         void dgSettings_DataError(object sender, DataGridViewDataErrorEventArgs e)
@@ -559,6 +571,8 @@ namespace Elmelio.Dts.Design.Controls
             this.dgSettings.AllowUserToDeleteRows = false;
             this.dgSettings.CurrentCellDirtyStateChanged += new EventHandler(this.dgSettings_CurrentCellDirtyStateChanged);
             this.dgSettings.DataError += new DataGridViewDataErrorEventHandler(this.dgSettings_DataError);
+            this.dgSettings.CellValueChanged += new DataGridViewCellEventHandler(this.dgSettings_CellValueChanged);
+            this.dgSettings.CellEndEdit += (sender, e) => _dirtyStateNoticed = false;
             // 
             // contextMenuStrip
             // 
