@@ -33,6 +33,7 @@ namespace Elmelio.Dts.Pipeline.ChecksumTransform
                 // receives null.
                 form.Initialize(_dtsComponentMetaData, _serviceProvider);
                 DialogResult result = form.ShowDialog(parentWindow);
+                form.Dispose();
                 if (result == DialogResult.OK)
                 {
                     return true;

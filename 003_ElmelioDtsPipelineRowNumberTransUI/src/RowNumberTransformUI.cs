@@ -28,7 +28,9 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
             {
                 RowNumberTransformUIForm form = new RowNumberTransformUIForm();
                 form.Initialize(_dtsComponentMetaData, _serviceProvider, variables);
-                if (form.ShowDialog(parentWindow) == DialogResult.OK)
+                DialogResult result = form.ShowDialog(parentWindow);
+                form.Dispose();
+                if (result == DialogResult.OK)
                 {
                     return true;
                 }

@@ -525,6 +525,8 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
                             }
                         }
                     }
+                    // A suspend request is honoured on every pass, not only before the wait.
+                    CheckAndSuspend();
                     System.Threading.Thread.Sleep(500);
                 }
 
@@ -538,7 +540,8 @@ namespace Elmelio.Dts.Tasks.FileWatcherTask
             }
             finally
             {
-                // After Execute returns the watcher callback raises nothing.
+                // After Execute returns the watcher is off and its callback raises nothing.
+                fileSystemWatcher.EnableRaisingEvents = false;
                 System.Threading.Interlocked.Exchange(ref _watcherEventRaised, 1);
                 // Setting the event releases any SuspendExecution call waiting on it, whatever the
                 // outcome of Execute.

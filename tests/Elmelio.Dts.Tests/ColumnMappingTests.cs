@@ -139,6 +139,22 @@ namespace Elmelio.Dts.Tests
             }
         }
 
+        [Fact]
+        public void TickingAColumnWhoseOutputLinkFails_LeavesNeitherAnInputNorAnOutputColumn()
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.Container.OutputColumnPropertyInputColumnID = "InputColumnID";
+                editor.Container.SetupControl(UIComponentType.InputColumnSelectionWithOutputProperties, editor.Input, editor.Output, null);
+                int outputColumns = editor.Output.OutputColumnCollection.Count;
+
+                editor.Container.ColumnsControlContainer.ColumnsControlCollection[0].SetRowSelectedByIndex(1, true);
+
+                Assert.Empty(editor.Input.InputColumnCollection.Cast<IDTSInputColumn100>());
+                Assert.Equal(outputColumns, editor.Output.OutputColumnCollection.Count);
+            }
+        }
+
         /// <summary>
         /// The editor of a Checksum transform fed by a source with the string columns Name and City.
         /// </summary>

@@ -99,7 +99,7 @@ namespace Elmelio.Dts.Tests
         [InlineData("Path", InputType.Connection, new[] { "<New connection...>", FileWatcherCommand.FolderConnection })]
         [InlineData("Path", InputType.Variable, new[] { "<New variable...>", "User::WatchFolder", "User::FoundFile" })]
         [InlineData("OutputVariableName", InputType.Direct, new[] { "<New variable...>", "User::WatchFolder", "User::FoundFile" })]
-        public void DropDown_ListsFileConnectionsOrStringVariables_AndGivesTheChosenOne(string property, InputType pathType, string[] expected)
+        public void DropDown_ListsFileConnectionsOrStringVariables_AndGivesTheChosenOneOrNothing(string property, InputType pathType, string[] expected)
         {
             Set("PathInputType", pathType);
             EditorSite site = new EditorSite(_general, Row(property));
@@ -112,9 +112,11 @@ namespace Elmelio.Dts.Tests
             };
 
             object chosen = site.Edit(null);
+            site.DropDown = control => { };
 
             Assert.Equal(expected, listed);
             Assert.Equal(expected.Last(), chosen);
+            Assert.Equal("", site.Edit(null));
         }
 
         [Theory]

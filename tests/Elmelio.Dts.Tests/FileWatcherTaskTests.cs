@@ -168,6 +168,25 @@ namespace Elmelio.Dts.Tests
         }
 
         [Fact]
+        public void SuspendWhileWaiting_ReturnsAtOnce_AndTheWaitGoesOnAfterResume()
+        {
+            bool suspendReturned = false;
+            DTSExecResult result = ExecuteWhile(() =>
+            {
+                Task.SuspendRequired = true;
+                Thread suspend = new Thread(Task.SuspendExecution);
+                suspend.Start();
+                suspendReturned = suspend.Join(5000);
+                Task.SuspendRequired = false;
+                suspend.Join();
+                _events.Cancel = true;
+            });
+
+            Assert.True(suspendReturned);
+            Assert.Equal(DTSExecResult.Canceled, result);
+        }
+
+        [Fact]
         public void Timeout_FailsWithAnError_OrSucceedsWithAWarning()
         {
             // The timeout is in whole minutes: both tasks wait one minute side by side.

@@ -64,6 +64,7 @@ namespace Elmelio.Dts.Design
 			// at exactly 57.0 also gives 58.
 			rectangleF = stringRegions[0].GetBounds(graphics); 
 			stringFormat.Dispose();
+			foreach (Region stringRegion in stringRegions) stringRegion.Dispose();
 			// round the size to the nearest pixel */ 
 			return (int)(rectangleF.Right + 1.0F); 
 		}

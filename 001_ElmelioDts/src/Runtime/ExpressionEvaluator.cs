@@ -137,6 +137,8 @@ namespace Elmelio.Dts.Runtime
 
             try
             {
+                _errorEvents.ClearErrors();
+
                 _expressionEvaluator.Expression = _expression;
 
                 _expressionEvaluator.IsBooleanExpression(variableDispenser, out result);

@@ -174,9 +174,14 @@ namespace Elmelio.Dts.Runtime
             {
                 Variables variables = null;
                 variableDispenser.LockOneForRead(variableName, ref variables);
-                object returnValue = variables[variableName].Value;
-                variables.Unlock();
-                return returnValue;
+                try
+                {
+                    return variables[variableName].Value;
+                }
+                finally
+                {
+                    variables.Unlock();
+                }
             }
             else
             {

@@ -180,9 +180,10 @@ namespace Elmelio.Dts.Runtime
             }
             catch (Exception e)
             {
-                string message = string.Format("propertyName: {0}\r\npropertyTypeName: {1}\r\n" + e.Message,
+                string message = string.Format("propertyName: {0}\r\npropertyTypeName: {1}\r\n{2}",
                                                 propertyName,
-                                                propertyTypeName);
+                                                propertyTypeName,
+                                                e.Message);
                 Debug.Assert(false, message);
                 throw new XmlException(message, e);
             }

@@ -101,6 +101,7 @@ namespace Elmelio.Dts.Design.Controls
                 AboutDialog about = new AboutDialog(product, copyright, version, description, _linkUrl, _showOnlineInformation, onlineTitle, dialogIcon, licenseText);
                 // The dialog is owned by the immediate Parent control, not necessarily the form.
                 about.ShowDialog(Parent);
+                about.Dispose();
             }
             catch (Exception ex)
             {
@@ -182,6 +183,7 @@ namespace Elmelio.Dts.Design.Controls
                 if (iconStream != null)
                 {
                     dialogIcon = new Icon(iconStream);
+                    iconStream.Close();
                 }
             }
             else if (parentForm != null && parentForm.Icon != null)

@@ -60,12 +60,14 @@ namespace Elmelio.Dts.Design.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             // Only the border is painted here; with UserPaint and AllPaintingInWmPaint set, no
-            // background is drawn by this method.
+            // background is drawn by this method. The base call raises Paint for subscribers.
+            base.OnPaint(e);
             Pen p = new Pen(_borderColor);
             // The rectangle is inset by one pixel on every side and DrawRectangle spans width+1
             // pixels, so for a 100x50 panel it covers x 1 to 97 and y 1 to 47, leaving a one-pixel
             // gap inside the edge.
             e.Graphics.DrawRectangle(p, 1, 1, this.Width -1 - 2, this.Height -1 -2);
+            p.Dispose();
         }
 
         /// <summary>

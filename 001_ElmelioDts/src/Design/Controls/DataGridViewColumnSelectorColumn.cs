@@ -165,10 +165,10 @@ namespace Elmelio.Dts.Design.Controls
             get { return base.CellTemplate; }
             set
             {
-                // Only a template whose type is assignable from DataGridViewColumnSelectorCell is
-                // accepted; null passes through.
+                // Only a DataGridViewColumnSelectorCell, or a type derived from it, is accepted;
+                // null passes through.
                 if (value != null &&
-                    !value.GetType().IsAssignableFrom(typeof(DataGridViewColumnSelectorCell)))
+                    !typeof(DataGridViewColumnSelectorCell).IsAssignableFrom(value.GetType()))
                 {
                     throw new InvalidCastException("CellTemplate invalid property. This must be of type DataGridViewColumnSelectorCell");
                 }
@@ -277,6 +277,7 @@ namespace Elmelio.Dts.Design.Controls
 				SizeF sizef=ctlGraphic.MeasureString(Items[i].ToString(),this.Font);
 				if (Convert.ToInt32(sizef.Width) > maxWidth) maxWidth = Convert.ToInt32(sizef.Width);				
 			}
+			ctlGraphic.Dispose();
 			if (this.Width<maxWidth) DropDownWidth=maxWidth;
 			base.OnDropDown(e);
 		}

@@ -57,7 +57,7 @@ namespace Elmelio.Dts.Design.Controls
             {
                 // Ensure that the cell used for the template is a DataGridViewNumberCell.
                 if (value != null &&
-                    !value.GetType().IsAssignableFrom(typeof(DataGridViewNumberCell)))
+                    !typeof(DataGridViewNumberCell).IsAssignableFrom(value.GetType()))
                 {
                     throw new System.InvalidCastException("CellTemplate invalid property. This must be of type DataGridViewNumberCell");
                 }

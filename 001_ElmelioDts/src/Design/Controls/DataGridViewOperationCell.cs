@@ -141,10 +141,10 @@ namespace Elmelio.Dts.Design.Controls
         public override DataGridViewCell CellTemplate {
             get { return base.CellTemplate; }
             set {
-                // Only a template whose type is assignable from DataGridViewOperationCell is
-                // accepted; null passes through.
+                // Only a DataGridViewOperationCell, or a type derived from it, is accepted; null
+                // passes through.
                 if (value != null && 
-                    !value.GetType().IsAssignableFrom(typeof(DataGridViewOperationCell))) {
+                    !typeof(DataGridViewOperationCell).IsAssignableFrom(value.GetType())) {
                     throw new InvalidCastException("CellTemplate invalid property. This must be of type DataGridViewOperationCell");
                 }
                 base.CellTemplate = value;
@@ -245,6 +245,7 @@ namespace Elmelio.Dts.Design.Controls
 				SizeF sizef=ctlGraphic.MeasureString(Items[i].ToString(),this.Font);
 				if (Convert.ToInt32(sizef.Width) > maxWidth) maxWidth = Convert.ToInt32(sizef.Width);				
 			}
+			ctlGraphic.Dispose();
 			// Only the dropdown list is widened, never the box itself, and only when an item is
 			// wider than the box.
 			if (this.Width<maxWidth) DropDownWidth=maxWidth;

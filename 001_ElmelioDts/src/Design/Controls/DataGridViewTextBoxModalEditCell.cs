@@ -43,7 +43,9 @@ namespace Elmelio.Dts.Design.Controls
             // The edit button was added to the editing panel, not to the text box, so it must be
             // removed from the parent by its name before detaching; otherwise a new button would
             // pile up on each edit.
+            Control editButton = dte.Parent.Controls["EditButton"];
             dte.Parent.Controls.RemoveByKey("EditButton");
+            if (editButton != null) editButton.Dispose();
             base.DetachEditingControl(); 
         }
 
@@ -76,10 +78,10 @@ namespace Elmelio.Dts.Design.Controls
         public override DataGridViewCell CellTemplate {
             get { return base.CellTemplate; }
             set {
-                // Only a template whose type is assignable from DataGridViewTextBoxModalEditCell
-                // is accepted; a null value is allowed through.
+                // Only a DataGridViewTextBoxModalEditCell, or a type derived from it, is
+                // accepted; a null value is allowed through.
                 if (value != null && 
-                    !value.GetType().IsAssignableFrom(typeof(DataGridViewTextBoxModalEditCell))) {
+                    !typeof(DataGridViewTextBoxModalEditCell).IsAssignableFrom(value.GetType())) {
                     throw new InvalidCastException("CellTemplate invalid property. This must be of type DataGridViewTextBoxModalEditCell");
                 }
                 base.CellTemplate = value;
@@ -137,6 +139,7 @@ namespace Elmelio.Dts.Design.Controls
             _editButton.Dock = DockStyle.Right;
             // The handler keeps the button square and the text box narrowed whenever the control
             // is resized.
+            this.SizeChanged -= new EventHandler(EditingControl_SizeChanged);
             this.SizeChanged += new EventHandler(EditingControl_SizeChanged);
         }
 

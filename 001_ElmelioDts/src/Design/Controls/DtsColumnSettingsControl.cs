@@ -162,6 +162,7 @@ namespace Elmelio.Dts.Design.Controls
             SizeF size = g.MeasureString(column.HeaderText, dgSettings.ColumnHeadersDefaultCellStyle.Font);
             int realWidth = (Convert.ToInt32(size.Width) + column.DefaultCellStyle.Padding.Horizontal + 
                              SystemInformation.BorderSize.Width * 2 + 2);
+            g.Dispose();
 
             // minWidth works only as a lower bound, so a wider title always wins over it.
             if (minWidth > realWidth)
@@ -216,7 +217,7 @@ namespace Elmelio.Dts.Design.Controls
                             {
                                 // Any other value type stops the fill for the whole row, so
                                 // columns after this one stay unset.
-                                ExceptionMessageBox.Show(this, "Invalid custom property value type for operation. (SetCustomProperties:GetOperationByValue).", new ArgumentException(customProperty.Value.GetType().Name));
+                                ExceptionMessageBox.Show(this, "Invalid custom property value type for operation. (SetCustomProperties:GetOperationByValue).", new ArgumentException(customProperty.Value == null ? "null" : customProperty.Value.GetType().Name));
                                 return;
                             }
 

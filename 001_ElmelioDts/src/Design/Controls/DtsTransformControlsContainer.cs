@@ -464,7 +464,7 @@ namespace Elmelio.Dts.Design.Controls
 				{
 					IDTSVirtualInput100 dtsVirtualInput = _input.GetVirtualInput();
 					IDTSVirtualInputColumn100 dtsVirtualInputColumn = dtsVirtualInput.VirtualInputColumnCollection.GetVirtualInputColumnByLineageID(e.DtsColumnLineageID);
-					IDTSInputColumn100 dtsInputColumn;
+					IDTSInputColumn100 dtsInputColumn = null;
 					IDTSOutputColumn100 dtsOutputColumn;
 					try 
 					{
@@ -472,18 +472,20 @@ namespace Elmelio.Dts.Design.Controls
 							_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, _usageType);
 
 						// Usage type and output column are created in one try; if inserting the
-						// output fails, the input column stays in use with no grid row.
+						// output fails, the input column is set back to unused.
 						dtsOutputColumn = _designTimeComponent.InsertOutputColumnAt(_output.ID, _output.OutputColumnCollection.Count, 
 							String.Format(_newOutputColumnNameFormat, dtsInputColumn.Name), String.Format(_newOutputColumnDescriptionFormat, dtsInputColumn.Name));
 					}
 					catch (Exception ex) 
 					{
 						this.DisplayError(CommonUI.GetErrorCollectionServiceMessage(_errorCollectionService, ex));
+						if (dtsInputColumn != null)
+							_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, DTSUsageType.UT_IGNORED);
 						e.Cancel = true;
 						return;
 					}
-					// A failure here cancels the selection even though the output column has
-					// already been inserted.
+					// A failure here cancels the selection, and the output column just inserted
+					// and the input column's usage are undone with it.
 					if (_outputColumnPropertyInputColumnID != null && _outputColumnPropertyInputColumnID.Length > 0) 
 					{
 						try 
@@ -494,6 +496,8 @@ namespace Elmelio.Dts.Design.Controls
 						catch (Exception ex) 
 						{
 							this.DisplayError(CommonUI.GetErrorCollectionServiceMessage(_errorCollectionService, ex));
+							_designTimeComponent.DeleteOutputColumn(_output.ID, dtsOutputColumn.ID);
+							_designTimeComponent.SetUsageType(_input.ID, dtsVirtualInput, dtsVirtualInputColumn.LineageID, DTSUsageType.UT_IGNORED);
 							e.Cancel = true;
 							return;
 						}

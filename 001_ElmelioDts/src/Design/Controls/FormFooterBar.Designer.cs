@@ -29,7 +29,13 @@ namespace Elmelio.Dts.Design.Controls
          // This will fail if the user isn't allowed to 'run' this particular component.
          System.ComponentModel.LicenseManager.Validate(typeof(FormFooterBar), this);
          InitializeComponent();
+         _refreshButtonLocation = this.buttonRefresh.Location;
+         _errorsButtonLocation = this.buttonErrors.Location;
       }
+
+      // The designer's positions, so each layout pass moves the buttons from where they started.
+      private System.Drawing.Point _refreshButtonLocation;
+      private System.Drawing.Point _errorsButtonLocation;
       #endregion
 
       #region Properties
@@ -103,9 +109,9 @@ namespace Elmelio.Dts.Design.Controls
          }
          set
          {
-            this.InvalidateButtons();
             this._aboutButtonVisible = value;
             this.buttonAbout.Visible = value;
+            this.InvalidateButtons();
          }
       }
 
@@ -118,9 +124,9 @@ namespace Elmelio.Dts.Design.Controls
          }
          set
          {
-            this.InvalidateButtons();
             this._cancelButtonVisible = value;
             this.buttonCancel.Visible = value;
+            this.InvalidateButtons();
          }
       }
 
@@ -133,9 +139,9 @@ namespace Elmelio.Dts.Design.Controls
          }
          set
          {
-            this.InvalidateButtons();
             this._okButtonVisible = value;
             this.buttonOK.Visible = value;
+            this.InvalidateButtons();
          }
       }
 
@@ -148,9 +154,9 @@ namespace Elmelio.Dts.Design.Controls
          }
          set
          {
-            this.InvalidateButtons();
             this._refreshButtonVisible = value;
             this.buttonRefresh.Visible = value;
+            this.InvalidateButtons();
          }
       }
 
@@ -163,9 +169,9 @@ namespace Elmelio.Dts.Design.Controls
          }
          set
          {
-            this.InvalidateButtons();
             this._errorsButtonVisible = value;
             this.buttonErrors.Visible = value;
+            this.InvalidateButtons();
          }
       }
 
@@ -218,6 +224,7 @@ namespace Elmelio.Dts.Design.Controls
             ErrorRowDispositionsEditor editor = new ErrorRowDispositionsEditor();
             editor.Initialize(this._componentMetaData);
             editor.ShowDialog(this);
+            editor.Dispose();
          }
       }
       #endregion
@@ -265,6 +272,8 @@ namespace Elmelio.Dts.Design.Controls
          else
             this.buttonErrors.Visible = this._errorsButtonVisible;
 
+         this.buttonRefresh.Location = _refreshButtonLocation;
+         this.buttonErrors.Location = _errorsButtonLocation;
          if (!this.buttonAbout.Visible)
          {
             if (this.buttonRefresh.Visible)

@@ -52,6 +52,10 @@ namespace Elmelio.Dts.Design.Controls
         #region Methods
         private void MakeTransparent()
         {
+            // The keyed copy made last time is this control's own, so it is released here.
+            Image previousCopy = base.BackgroundImage;
+            if (previousCopy != null)
+                previousCopy.Dispose();
             if (_backgroundImageOriginal == null)
             {
                 base.BackgroundImage = null;

@@ -26,6 +26,7 @@ namespace Elmelio.Dts.Design.Controls
                     longestWord = Convert.ToInt32(textSize.Width);
                 }
             }
+            g.Dispose();
             // check if the width of text is wider than control width.
             if (this.Width < longestWord)
             {
@@ -78,9 +79,9 @@ namespace Elmelio.Dts.Design.Controls
             else
             {
                 //keep the list at MaxDropDownItems or less
-                if (MaxDropDownItems == Items.Count)
+                while (Items.Count >= MaxDropDownItems)
                 {
-                    Items.RemoveAt(MaxDropDownItems - 1);
+                    Items.RemoveAt(Items.Count - 1);
                 }
                 //New item always goes at the top of the list
                 Items.Insert(0, newItem);

@@ -28,7 +28,7 @@ namespace Elmelio.Dts.Design.Controls
 			Array values = Enum.GetValues(enumerationType);
 			for(int i=0;i<values.Length;i++)
 			{
-				List.Add(new OperationClass(values.GetValue(i),CommonUI.GetEnumDescription((Enum)values.GetValue(i))));
+				Add(new OperationClass(values.GetValue(i),CommonUI.GetEnumDescription((Enum)values.GetValue(i))));
 			}
 		}
 

@@ -276,6 +276,7 @@ namespace Elmelio.Dts.Design.Controls
                     maxWidth = Convert.ToInt32(s.Width);
 
             }
+            g.Dispose();
             if (Width < maxWidth)
                 DropDownWidth = maxWidth;
 
@@ -299,7 +300,8 @@ namespace Elmelio.Dts.Design.Controls
             // as-is.
             if (e.Index < 0)
             {
-                e.Graphics.DrawString(Text, e.Font, new SolidBrush(itemForeColor), e.Bounds.Left, e.Bounds.Top);
+                using (Brush textBrush = new SolidBrush(itemForeColor))
+                    e.Graphics.DrawString(Text, e.Font, textBrush, e.Bounds.Left, e.Bounds.Top);
             }
             else
             {
@@ -322,7 +324,8 @@ namespace Elmelio.Dts.Design.Controls
                 if ((e.State & DrawItemState.Disabled) != DrawItemState.Disabled)
                     e.Graphics.DrawIcon(icon, e.Bounds.Left, e.Bounds.Top);
 
-                e.Graphics.DrawString(variableItem.DisplayName, e.Font, new SolidBrush(itemForeColor), e.Bounds.Left + icon.Width, e.Bounds.Top); ;
+                using (Brush textBrush = new SolidBrush(itemForeColor))
+                    e.Graphics.DrawString(variableItem.DisplayName, e.Font, textBrush, e.Bounds.Left + icon.Width, e.Bounds.Top); ;
             }
 
             base.OnDrawItem(e);

@@ -15,9 +15,10 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
 		public DescriptionResourceAttribute(string resourceName) : base()
 		{
 			_resourceString = resourceName;
-			// The description is read once, when the attribute is created, from the resources of
-			// the calling assembly.
-			ResourceManager resManager = new ResourceManager( "" , Assembly.GetCallingAssembly());
+			// The description is read once, when the attribute is created, from the library's
+			// properties resources (the grid creates attributes through reflection, so the calling
+			// assembly is never the one that declares the property).
+			ResourceManager resManager = Elmelio.Dts.Properties.Resources.ResourceManager;
 			this.DescriptionValue = resManager.GetString(resourceName);
 		}
 

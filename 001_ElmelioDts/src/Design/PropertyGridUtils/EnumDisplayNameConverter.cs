@@ -68,24 +68,25 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
         #region private methods
 
         /// <summary>
-        /// Falls back to ToString() when the member has no display attribute.
+        /// Falls back to ToString() when the member has no display attribute, or when the value
+        /// is no single member (a flags combination or an undefined number).
         /// </summary>
         internal static string GetEnumDisplayName(Enum value)
         {
             FieldInfo fieldInfo = value.GetType().GetField(value.ToString());
-            EnumDisplayNameAttribute[] attribs = (EnumDisplayNameAttribute[])fieldInfo.GetCustomAttributes(typeof(EnumDisplayNameAttribute), false);
+            EnumDisplayNameAttribute[] attribs = fieldInfo == null ? new EnumDisplayNameAttribute[0] : (EnumDisplayNameAttribute[])fieldInfo.GetCustomAttributes(typeof(EnumDisplayNameAttribute), false);
 
             return attribs.Length > 0 ? attribs[0].DisplayName : value.ToString();
         }
 
         /// <summary>
-        /// name must be a member name of the enum type. The member name itself is returned when no
-        /// attribute is present.
+        /// The name itself is returned when no attribute is present or when it is no member name
+        /// of the enum type.
         /// </summary>
         internal static string GetEnumDisplayName(Type value, string name)
         {
             FieldInfo fieldInfo = value.GetField(name);
-            EnumDisplayNameAttribute[] attribs = (EnumDisplayNameAttribute[])fieldInfo.GetCustomAttributes(typeof(EnumDisplayNameAttribute), false);
+            EnumDisplayNameAttribute[] attribs = fieldInfo == null ? new EnumDisplayNameAttribute[0] : (EnumDisplayNameAttribute[])fieldInfo.GetCustomAttributes(typeof(EnumDisplayNameAttribute), false);
 
             return attribs.Length > 0 ? attribs[0].DisplayName : name;
         }

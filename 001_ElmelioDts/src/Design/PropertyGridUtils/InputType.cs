@@ -504,7 +504,7 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
 					string v = (string)value;
 					Elmelio.Dts.Design.Controls.StringEditor f = new Elmelio.Dts.Design.Controls.StringEditor(v);
 
-					f.ShowDialog();
+					using (f) f.ShowDialog();
 					return f.StringValue;
 						
 				}
@@ -513,7 +513,7 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
 					string v = (string)value;
 					Elmelio.Dts.Design.Controls.StringEditor f = new Elmelio.Dts.Design.Controls.StringEditor(v);
 						
-					f.ShowDialog();
+					using (f) f.ShowDialog();
 					return f.StringValue;
 				}
 				// A cancelled file or folder dialog, and any other direct input type, returns the
@@ -529,10 +529,14 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
 					_editorControl = new DtsInputTypeEditorControl();
 				}
 
+				// The reused control drops an earlier edit's choice, so a null value starts empty.
+				_editorControl.SelectedIndex = -1;
 				if (value != null)
 				{
 					_editorControl.Text = value.ToString();
 				}
+				else
+					_editorControl.Text = "";
 					
 				_editorControl.ConnectionType = GetConnectionType(context);	
 				_editorControl.DtsConnectionService = icsvc;

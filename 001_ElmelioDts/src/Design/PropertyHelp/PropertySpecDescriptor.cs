@@ -64,7 +64,7 @@ namespace Elmelio.Dts.Design.PropertyHelp
 			if (item.DefaultValue == null) 
 				return false; 
 
-			return !GetValue(component).Equals(item.DefaultValue);
+			return !item.DefaultValue.Equals(GetValue(component));
 		}
 
 		/// <summary>
