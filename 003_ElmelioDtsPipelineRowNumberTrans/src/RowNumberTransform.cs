@@ -26,6 +26,7 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
         private int _seed;
         private int _increment;
         private int _rowNumber;
+        private bool _rowsNumbered;
 
         #endregion
 
@@ -265,6 +266,7 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
             // between executions.
             _seed = Convert.ToInt32(ComponentHelper.GetPropertyValue(SeedProperty, ComponentMetaData));
             _rowNumber = _seed;
+            _rowsNumbered = false;
             _increment = Convert.ToInt32(ComponentHelper.GetPropertyValue(IncrementProperty, ComponentMetaData));
         }
 
@@ -272,7 +274,8 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
         {
             // The counter is always one increment ahead after the last row, so step it back to the
             // last number issued; when no row was processed it still equals the seed and is kept.
-            if (_rowNumber != _seed)
+            // A counter that wrapped back to the seed was still advanced, so rows decide.
+            if (_rowsNumbered)
             {
                 _rowNumber = _rowNumber - _increment;
             }
@@ -311,6 +314,7 @@ namespace Elmelio.Dts.Pipeline.RowNumberTransform
                 // Each row gets the current counter before it is advanced, so with seed 10 and
                 // increment 5 the rows receive 10, 15, 20, and the counter ends at 25.
                 buffer.SetInt32(_rowNumberBufferColumnIndex, _rowNumber);
+                _rowsNumbered = true;
                 // Overflow follows unchecked int arithmetic and wraps silently, e.g. 2147483647
                 // plus 1 gives -2147483648.
                 _rowNumber += _increment;

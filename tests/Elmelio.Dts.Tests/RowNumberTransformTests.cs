@@ -103,6 +103,7 @@ namespace Elmelio.Dts.Tests
         [Theory]
         [InlineData(10, 1, 0, 10)]
         [InlineData(100, -3, 4, 91)]
+        [InlineData(0, int.MinValue, 2, int.MinValue)]
         public void PostExecute_WritesLastRowNumberOrSeedWithNoRowsToVariable(int seed, int increment, int rows, int expected)
         {
             Flow flow = new Flow();
