@@ -73,10 +73,7 @@ namespace Elmelio.Dts.Design.PropertyGridUtils
         /// </summary>
         internal static string GetEnumDisplayName(Enum value)
         {
-            FieldInfo fieldInfo = value.GetType().GetField(value.ToString());
-            EnumDisplayNameAttribute[] attribs = fieldInfo == null ? new EnumDisplayNameAttribute[0] : (EnumDisplayNameAttribute[])fieldInfo.GetCustomAttributes(typeof(EnumDisplayNameAttribute), false);
-
-            return attribs.Length > 0 ? attribs[0].DisplayName : value.ToString();
+            return GetEnumDisplayName(value.GetType(), value.ToString());
         }
 
         /// <summary>
